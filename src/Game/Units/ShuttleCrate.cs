@@ -1,0 +1,36 @@
+using System;
+using CoreScripts.PlayerData;
+using CoreScripts.PlayerData.SaveModels.GameItems;
+using CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas.Other;
+using CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas.Space;
+using DG.Tweening;
+using Game.Enums;
+using UnityEngine;
+
+namespace Game.Units
+{
+	public class ShuttleCrate : UnitShuttle
+	{
+		public override TypeGameUnit GetTypeGameUnit => TypeGameUnit.Box;
+
+		public override void Init(GameUnitData data)
+		{
+			var d = data as CrateGameUnitData;
+			ShuttleData = new ShuttleGameUnitData(d.GetId, d.GetUniqId);
+			ShuttleData.RefreshMaxMailValue();
+			
+			if (!d.Fell)
+			{
+				FallDown();
+				d.Fell = true;
+			}
+		}
+
+		public void FallDown()
+		{
+			var duration = 3;
+			skin.transform.localPosition += Vector3.up * 80;
+			skin.transform.DOLocalMoveY(duration, 1).SetDelay(UnityEngine.Random.Range(0f, 1f)).SetEase(Ease.InQuad);
+		}
+	}
+}

@@ -1,0 +1,25 @@
+using CoreScripts.PlayerData;
+using CoreScripts.Serialisation;
+using Game.EnvironmentController;
+using UI.Enums;
+using UI.GameUI;
+using UI.Popups.Controllers;
+using UnityEngine;
+
+namespace UI
+{
+    public class GameSceneUIController : MonoBehaviour
+    {
+        [SerializeField] GameSceneUIManager gameSceneUI;
+        [SerializeField] GameScenePopupController gameScenePopupController;
+
+        public void Init()
+        {
+            gameSceneUI.Init();
+            gameScenePopupController.Init();
+        }
+
+        public GameScenePopupController GetPopupController => gameScenePopupController;
+        public GameSceneUIManager GetGameSceneUI => gameSceneUI;
+    }
+}
