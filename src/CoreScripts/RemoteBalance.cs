@@ -1,12 +1,11 @@
 using System.Globalization;
 using UnityEngine;
-using UnityEngine.Networking;
 
 namespace CoreScripts
 {
     public static class RemoteBalance
     {
-        private static string csvLink = "https://docs.google.com/spreadsheets/d/e/YOUR_PUBLISHED_SHEET_ID/pub?gid=YOUR_SHEET_GID&single=true&output=csv";
+        public static string csvLink = "https://docs.google.com/spreadsheets/d/e/YOUR_PUBLISHED_SHEET_ID/pub?gid=YOUR_SHEET_GID&single=true&output=csv";
         private static string csvRaw = string.Empty;
 
         private static RemoteValues values;

@@ -211,7 +211,7 @@ namespace Game
 
         public static string GetTimeStringLikeClock(TimeLeft time, bool withSecond) 
         {
-            string output = string.Empty;
+            string output = withSecond ? $"{time.Hours:00}:{time.Minutes:00}:{time.Seconds:00}" : $"{time.Hours:00}:{time.Minutes:00}";
 
             return output;
         }
@@ -224,7 +224,7 @@ namespace Game
             int minutes = (((int)time / 60) % 60);
             int seconds = (int)time % 60;
 
-            string output = string.Empty;
+            string output = withSecond ? $"{hours:00}:{minutes:00}:{seconds:00}" : $"{hours:00}:{minutes:00}";
 
             return output;
         }

@@ -1,7 +1,4 @@
 using CoreScripts.PlayerData;
-using CoreScripts.Serialisation;
-using Game.EnvironmentController;
-using UI.Enums;
 using UI.GameUI;
 using UI.Popups.Controllers;
 using UnityEngine;

@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using UI.Popups.Controllers;
 using UnityEngine;
-using UnityEngine.Playables;
 using Dordevel.Time_Management.Core;
 
 namespace Game.Controllers
@@ -62,6 +61,7 @@ namespace Game.Controllers
                 int creaturesInCollection = CoreScripts.PlayerData.PlayerData.DataProgress.CreatureCollection.GetNumberOfCreaturesInColletion;
                 int pathLevel = creaturesInCollection - 4;
                 pathLevel = Mathf.Max(0, pathLevel);
+                CoreScripts.PlayerData.PlayerData.DataResources.AddNewCrateToTavern(pathLevel);
             }
         }
 

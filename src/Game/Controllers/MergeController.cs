@@ -5,7 +5,6 @@ using Game.Space;
 using Game.Tavern;
 using Game.Units;
 using Tutorial;
-using UI.Popups;
 using UnityEngine;
 
 namespace Game.Controllers

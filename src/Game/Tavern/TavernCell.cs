@@ -5,7 +5,6 @@ using CoreScripts.PlayerData.SaveModels.GameItems;
 using Game.Enums;
 using Game.Tavern.InteractiveLogics;
 using Game.Units;
-using TMPro;
 using UnityEngine;
 
 namespace Game.Tavern

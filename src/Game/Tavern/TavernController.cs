@@ -4,18 +4,13 @@ using System.Linq;
 using CoreScripts.PlayerData;
 using CoreScripts.PlayerData.SaveModels.GameItems;
 using CoreScripts.PlayerData.SaveModels.PlayerDatas.Other;
-using CoreScripts.PlayerData.WrappersOfSaveModels.GameItems;
 using DG.Tweening;
 using Game.Enums;
 using Game.Space;
 using Game.Tavern.InteractiveLogics;
 using Game.Units;
 using UI.Popups.Core;
-using UI.Popups.Messagers;
 using UnityEngine;
-using UnityEngine.Assertions;
-using UnityEngine.Rendering;
-using Utils;
 using JetBrains.Annotations;
 
 namespace Game.Tavern

@@ -2,7 +2,6 @@ using System;
 using CoreScripts.PlayerData;
 using CoreScripts.PlayerData.SaveModels.GameItems;
 using CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas.Other;
-using CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas.Space;
 using DG.Tweening;
 using Game.Enums;
 using UnityEngine;

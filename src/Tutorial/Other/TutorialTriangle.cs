@@ -1,4 +1,3 @@
-using CoreScripts.Keys;
 using CoreScripts.PlayerData;
 using DG.Tweening;
 using Game.Tavern;

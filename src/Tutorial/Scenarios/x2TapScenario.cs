@@ -1,11 +1,9 @@
-using CoreScripts.Keys;
 using CoreScripts.PlayerData;
 using DG.Tweening;
 using Game.Enums;
 using Game.Space;
 using Game.Tavern;
 using Tutorial.Enums;
-using UI.Enums;
 using UnityEngine;
 
 namespace Tutorial.Scenarios

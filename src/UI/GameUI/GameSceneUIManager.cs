@@ -1,14 +1,9 @@
-using CoreScripts.Keys;
 using CoreScripts.PlayerData;
-using CoreScripts.Tools;
 using Game;
 using Game.Enums;
 using Game.Space;
-using Tools.Localization;
-using UI.Enums;
 using UnityEngine;
 using UnityEngine.UI;
-using Utilities = Tools.Utilities;
 
 namespace UI.GameUI
 {

@@ -1,4 +1,3 @@
-using UI.Enums;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -3,11 +3,9 @@ using CoreScripts.PlayerData;
 using CoreScripts.PlayerData.SaveModels.GameItems;
 using Game.Enums;
 using Game.Units;
-using UI.Messager;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using JetBrains.Annotations;
-using CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas.Quest;
 
 namespace Game.Tavern.InteractiveLogics
 {

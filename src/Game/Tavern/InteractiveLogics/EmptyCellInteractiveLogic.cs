@@ -1,9 +1,7 @@
-using ServiceLocator.Services.GlobalPauseService;
 using CoreScripts.PlayerData;
 using CoreScripts.PlayerData.SaveModels.GameItems;
 using CoreScripts.PlayerData.SaveModels.PlayerDatas.Other;
 using Game.Enums;
-using UI.Messager;
 using UI.Popups.Core;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -3,10 +3,8 @@ using CoreScripts.PlayerData;
 using CoreScripts.PlayerData.SaveModels.GameItems;
 using Game.Enums;
 using Game.Units;
-using UI.Messager;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using Utils;
 using JetBrains.Annotations;
 
 namespace Game.Tavern.InteractiveLogics

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using CoreScripts.PlayerData.SaveModels.PlayerDatas;
 using CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas.Other;
-using Game.Debug;
 using Game.Enums;
 using Tutorial.Enums;
 

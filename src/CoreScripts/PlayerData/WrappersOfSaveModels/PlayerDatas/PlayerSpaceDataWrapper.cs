@@ -4,7 +4,6 @@ using AnaliticsScripts;
 using CoreScripts.PlayerData.SaveModels.GameItems;
 using CoreScripts.PlayerData.SaveModels.PlayerDatas;
 using Game.Enums;
-using PlayerProfileControllers;
 
 namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas
 {

@@ -1,0 +1,39 @@
+using System;
+using Game;
+using Game.Enums;
+
+namespace CoreScripts.PlayerData.SaveModels.GameItems
+{
+    public class ShuttleGameUnitData : GameUnitData
+    {
+        public int Id;
+        /// <summary>
+        /// Сколько писем шаттл берёт за облёт
+        /// </summary>
+        public double MaxMailsValue;
+        /// <summary>
+        /// Сколько писем шаттл взял в последний облёт
+        /// </summary>
+        public double MailsValue;
+
+        public ShuttleGameUnitData(int id, uint uniqId)
+        {
+            this.Id = id;
+            this.UniqId = uniqId;
+        }
+
+        public override TypeGameUnit GetTypeGameUnit => TypeGameUnit.Shuttle;
+
+        public int GetId => this.Id;
+
+        public int ShuttleClass => GameHelper.GetShuttleClass(this.Id);
+
+        public void RefreshMaxMailValue()
+        {
+            int levelOfClass = PlayerData.DataProgress.GetRocketClassData(this.ShuttleClass).LevelOfMaxMailValues;
+            double upgrade = Math.Pow(RemoteBalance.Values.PlanetBalnce[this.ShuttleClass].ShuttleUpgradeRate, levelOfClass);
+
+            this.MaxMailsValue = Balance.GetShuttleLoad(this.Id) * upgrade;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace CoreScripts.PlayerData.SaveModels.PlayerDatas
+{
+    public class PlanetData
+    {
+        public double Mails;
+    }
+}

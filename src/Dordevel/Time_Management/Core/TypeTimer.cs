@@ -1,0 +1,7 @@
+namespace Dordevel.Time_Management.Core
+{
+    public enum TypeTimer
+    {
+        BoxTimer
+    }
+}

@@ -1,0 +1,21 @@
+using CoreScripts;
+using CoreScripts.PlayerData;
+using UnityEngine;
+
+namespace Game.Controllers
+{
+    /// <summary>
+    /// Запуск игры: последним в Start сцены загружает баланс, затем данные игрока (их загрузка запускает MainGameController)
+    /// </summary>
+    public class GameLoader : MonoBehaviour
+    {
+        [SerializeField] private string balanceLink;
+
+        private void Start()
+        {
+            RemoteBalance.csvLink = balanceLink;
+            RemoteBalance.FetchCurrentRemoteBalance();
+            PlayerData.Init();
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Game.Enums
+{
+    public enum SoundName
+    {
+        None,
+        NewShip
+    }
+}

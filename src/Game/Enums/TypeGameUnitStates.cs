@@ -1,0 +1,9 @@
+namespace Game.Enums
+{
+    public enum TypeGameUnitStates
+    {
+        Free,
+        Working,
+        Autopilot
+    }
+}

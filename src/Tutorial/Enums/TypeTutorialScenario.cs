@@ -1,0 +1,13 @@
+namespace Tutorial.Enums
+{
+    public enum TypeTutorialScenario
+    {
+        None,
+        SendToSpace,
+        x2Tap,
+        MergeShuttles,
+        BuyShuttle,
+        Upgrades,
+        PlanetUpgrades
+    }
+}

@@ -1,0 +1,40 @@
+using CoreScripts;
+using CoreScripts.PlayerData;
+using Game.Enums;
+using UI.Popups.Core.AnimatedPopups;
+using UnityEngine;
+
+namespace UI.Popups.GameScenePopups
+{
+    /// <summary>
+    /// Магазин кораблей: все корабли до лучшего открытого
+    /// </summary>
+    public class StorePopup : ScaleGrowingPopup
+    {
+        [SerializeField] private StoreItem prefabOfItem;
+        [SerializeField] private Transform content;
+
+        public void InitializeStoreContent()
+        {
+            int numberOfShuttles = PlayerData.DataProgress.CreatureCollection.GetNumberOfCreaturesInColletion;
+
+            for (int idShuttle = 0; idShuttle < numberOfShuttles; idShuttle++)
+                Instantiate(prefabOfItem, content).Init(idShuttle, TryBuyShuttle);
+        }
+
+        private bool TryBuyShuttle(int idShuttle)
+        {
+            if (!PlayerData.DataResources.HasEmptyPlacesAtTheTaver())
+                return false;
+
+            if (!PlayerData.DataResources.RemoveMoney(Balance.GetPriceShuttle(idShuttle), TypeMoney.Coin))
+                return false;
+
+            PlayerData.DataResources.AddNewHeroToTavern(idShuttle);
+            PlayerData.DataProgress.CreatureCollection.GetCreatureCollectionItem(idShuttle).TimesPurchased++;
+            PlayerData.DataStatistic.NumberOfStoreCoinPurchases++;
+
+            return true;
+        }
+    }
+}
