@@ -123,13 +123,26 @@ namespace Tests
     {
         private readonly List<string> lines;
 
-        public Screen(string output)
+        public Screen(string output) : this(output, output.LastIndexOf("--- screen ---", StringComparison.Ordinal))
+        {
+        }
+
+        private Screen(string output, int start)
         {
             Output = output;
-            int start = output.LastIndexOf("--- screen ---", StringComparison.Ordinal);
             Assert.True(start >= 0, output);
             int end = output.IndexOf("--- end ---", start, StringComparison.Ordinal);
             lines = output.Substring(start, end - start).Split('\n').ToList();
+        }
+
+        /// <summary>Every screen printed, in order.</summary>
+        public static Screen[] All(string output)
+        {
+            var screens = new List<Screen>();
+            for (int start = output.IndexOf("--- screen ---", StringComparison.Ordinal); start >= 0;
+                 start = output.IndexOf("--- screen ---", start + 1, StringComparison.Ordinal))
+                screens.Add(new Screen(output, start));
+            return screens.ToArray();
         }
 
         public string Output { get; }
@@ -156,7 +169,8 @@ namespace Tests
 
         public string Button(string name) => Line("buttons").First(x => x.StartsWith(name));
 
-        public string Tutorial => Line("tutorial")[0];
+        /// <summary>The active scenario, then "hand" and "triangle->N" where they are shown.</summary>
+        public string Tutorial => string.Join(' ', Line("tutorial"));
 
         public double Coins => double.Parse(Text("Coins/CoinsValue"));
     }

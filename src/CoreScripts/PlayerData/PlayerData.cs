@@ -53,6 +53,7 @@ namespace CoreScripts.PlayerData
 
             if (isNewPlayer)
             {
+                DataResources.PlanetsDataWrapper.AddNewPlanet();
                 // два корабля: обучение отправляет в космос первый, потом объединяет его со вторым
                 DataProgress.CreatureCollection.TryAddCreatureToCollection(0);
                 DataResources.AddNewHeroToTavern(0, 0);

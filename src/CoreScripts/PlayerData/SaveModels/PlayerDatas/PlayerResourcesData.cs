@@ -13,6 +13,6 @@ namespace CoreScripts.PlayerData.SaveModels.PlayerDatas
         public ulong NumberOfMerges;
         public ulong NumberOfDeliveries;
         public bool NoAds;
-        public List<PlanetData> PlanetDatas = new List<PlanetData> { new PlanetData() };
+        public List<PlanetData> PlanetDatas = new List<PlanetData>();
     }
 }
