@@ -32,8 +32,8 @@ namespace Game
                     orderNumber = Math.Pow(10, 15 + (order + 1) * 3);
                 }
 
-                char first  = (char)(aCode + order / 27);
-                char second = (char)(aCode + order % 27);
+                char first  = (char)(aCode + order / 26);
+                char second = (char)(aCode + order % 26);
 
                 output = FormatNumberToDigits((value * 1000) / orderNumber, willShowDouble, $"{first}{second}");
 
@@ -74,7 +74,7 @@ namespace Game
 
             string resultString = number.ToString("0.00", CultureInfo.InvariantCulture);
 
-            int substringLenght = resultString.Length - 1;
+            int substringLenght = resultString.Length;
             for (int i = 0; i < resultString.Length; i++)
             {
                 int symbolPosition = resultString.Length - 1 - i;
