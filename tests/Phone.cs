@@ -83,7 +83,7 @@ namespace Tests
         public static void PassTutorials(JObject save, int count = 6) =>
             save["Progress"]["PassedTutorialScenarios"]["$values"] = new JArray(Enumerable.Range(1, count));
 
-        /// <summary>Puts a new shuttle of the given id into the tavern place.</summary>
+        /// <summary>Puts a new shuttle of the given id, with the load of RemoteValues' ShuttleLoadRate, into the tavern place.</summary>
         public static void PutShuttle(JObject save, int place, int id, int uniqId)
         {
             var tavernPlace = Items(save["Resources"]["TavernPlaces"])[place];
@@ -91,7 +91,7 @@ namespace Tests
             tavernPlace["UnitData"] = JObject.FromObject(new Dictionary<string, object>
             {
                 ["$type"] = "CoreScripts.PlayerData.SaveModels.GameItems.ShuttleGameUnitData, Game",
-                ["Id"] = id, ["UniqId"] = uniqId, ["BusyState"] = 0
+                ["Id"] = id, ["UniqId"] = uniqId, ["BusyState"] = 0, ["MaxMailsValue"] = Math.Pow(2.65, id)
             });
         }
 
