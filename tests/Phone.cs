@@ -22,6 +22,19 @@ namespace Tests
 
         private string PrefsFile => Path.Combine(Folder, "PlayerPrefs.json");
 
+        /// <summary>A player who started once and passed the first tutorial scenarios, with the given save changes.</summary>
+        public static Phone Player(int passedTutorials = 6, Action<JObject> edit = null)
+        {
+            var phone = new Phone();
+            phone.Run();
+            phone.EditSave(save =>
+            {
+                PassTutorials(save, passedTutorials);
+                edit?.Invoke(save);
+            });
+            return phone;
+        }
+
         /// <summary>Starts the game, types the commands and then "quit"; returns all it printed.</summary>
         public string Run(params string[] commands)
         {

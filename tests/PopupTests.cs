@@ -7,18 +7,6 @@ namespace Tests
     /// <summary>The main screen's buttons, the stores and the popups.</summary>
     public class PopupTests
     {
-        private static Phone Player(int passedTutorials, System.Action<JObject> edit)
-        {
-            var phone = new Phone();
-            phone.Run();
-            phone.EditSave(save =>
-            {
-                Phone.PassTutorials(save, passedTutorials);
-                edit(save);
-            });
-            return phone;
-        }
-
         [Fact]
         public void QuickBuyPutsTheOptimalShuttleIntoAFreeCell()
         {
@@ -27,7 +15,7 @@ namespace Tests
             Assert.Equal("BuyShuttleButton(hidden)", screen.Button("BuyShuttleButton"));
             Assert.Equal(".", screen.Cells[2]);
 
-            using var phone = Player(1, save => save["Resources"]["Money"] = 1000);
+            using var phone = Phone.Player(1, save => save["Resources"]["Money"] = 1000);
             var screens = Screen.All(phone.Run("wait 0.5", "state", "buy", "state", "buy", "state"));
             Assert.Equal("BuyShuttleButton", screens[0].Button("BuyShuttleButton"));
             Assert.Equal("30", screens[0].Text("BuyShuttleButton/ShuttlePrice"));
@@ -47,7 +35,7 @@ namespace Tests
         [Fact]
         public void TheShuttleStoreSellsEveryOpenedShuttle()
         {
-            using var phone = Player(6, save => save["Resources"]["Money"] = 500);
+            using var phone = Phone.Player(edit: save => save["Resources"]["Money"] = 500);
             Assert.Equal("StoreButton(hidden)", phone.Play("state").Button("StoreButton"));
 
             phone.EditSave(save =>
@@ -66,7 +54,7 @@ namespace Tests
         [Fact]
         public void UpgradingAClassRaisesItsShuttlesLoad()
         {
-            using var phone = Player(6, save =>
+            using var phone = Phone.Player(edit: save =>
             {
                 Phone.Collect(save, 8);
                 save["Resources"]["Money"] = 5000;
@@ -93,7 +81,7 @@ namespace Tests
         [Fact]
         public void HiredPilotsFlyTheShuttlesOnByThemselves()
         {
-            using var phone = Player(6, save =>
+            using var phone = Phone.Player(edit: save =>
             {
                 Phone.Collect(save, 6);
                 save["Resources"]["Money"] = 6000;
@@ -111,7 +99,7 @@ namespace Tests
         [Fact]
         public void PopupsCloseByTheirButtonAndTheTopOneByTheBackKey()
         {
-            using var phone = Player(6, save => { });
+            using var phone = Phone.Player();
             var screens = Screen.All(phone.Run("discord", "wait 0.5", "state", "close", "wait 0.5", "state",
                 "discord", "wait 0.5", "tap 0", "tap 1", "wait 0.5", "state", "back", "wait 0.5", "state", "back", "wait 0.5", "state"));
 
@@ -127,7 +115,7 @@ namespace Tests
         [Fact]
         public void GoingToTheBackgroundSavesAndSchedulesThePiggyBankNotification()
         {
-            using var phone = Player(6, save => { });
+            using var phone = Phone.Player();
             string output = phone.Run("wait 0.5", "tap 0", "pause", "resume");
             Assert.Contains("Notification scheduled: \"Your 💰 is full!\" in 14400 s", output);
             Assert.EndsWith("Notifications cancelled", output.Split("> resume")[1].Trim().Split("\n")[0].Trim());

@@ -7,19 +7,6 @@ namespace Tests
     /// <summary>Sending, recalling, moving and merging shuttles; planets and the speed-up.</summary>
     public class SpaceTests
     {
-        /// <summary>A player past the tutorials, with the given save changes.</summary>
-        private static Phone Player(System.Action<JObject> edit = null)
-        {
-            var phone = new Phone();
-            phone.Run();
-            phone.EditSave(save =>
-            {
-                Phone.PassTutorials(save);
-                edit?.Invoke(save);
-            });
-            return phone;
-        }
-
         [Fact]
         public void ASentShuttleDeliversMailAndComesBack()
         {
@@ -44,7 +31,7 @@ namespace Tests
         [Fact]
         public void OnlyAShuttleFlownByAPilotComesBackOnATap()
         {
-            using var pilots = Player(save => Phone.Items(save["Progress"]["Improvements"]).Add(JObject.Parse(
+            using var pilots = Phone.Player(edit: save => Phone.Items(save["Progress"]["Improvements"]).Add(JObject.Parse(
                 "{'$type':'CoreScripts.PlayerData.SaveModels.PlayerDatas.ImprovementData, Game','Type':0,'Level':5}")));
             var screens = Screen.All(pilots.Run("wait 0.5", "tap 0", "wait 5", "state", "tap 0", "state"));
             Assert.Equal("S1@", screens[0].Cells[0]);
@@ -52,7 +39,7 @@ namespace Tests
             Assert.Equal("S1", screens[1].Cells[0]);
             Assert.Equal(new[] { "_" }, screens[1].Space);
 
-            using var phone = Player();
+            using var phone = Phone.Player();
             var screen = phone.Play("wait 0.5", "tap 0", "tap 0", "state");
             Assert.Equal("S1^", screen.Cells[0]);
         }
@@ -60,7 +47,7 @@ namespace Tests
         [Fact]
         public void AShuttleMovesOnlyOntoAnEmptyBoughtCell()
         {
-            using var phone = Player(save => Phone.Items(save["Resources"]["TavernPlaces"])[3]["State"] = 1);
+            using var phone = Phone.Player(edit: save => Phone.Items(save["Resources"]["TavernPlaces"])[3]["State"] = 1);
             var screens = Screen.All(phone.Run("wait 0.5", "drag 0 3", "drag 0 4", "state", "drag 0 2", "state"));
             Assert.Equal(new[] { "S1", "S1", ".", "$2000", "#" }, screens[0].Cells.Take(5));
             Assert.Equal(new[] { ".", "S1", "S1" }, screens[1].Cells.Take(3));
@@ -74,7 +61,7 @@ namespace Tests
         [Fact]
         public void MergingEqualShuttlesMakesTheNextOne()
         {
-            using var phone = Player(save => Phone.PutShuttle(save, 2, 1, 50));
+            using var phone = Phone.Player(edit: save => Phone.PutShuttle(save, 2, 1, 50));
             var screens = Screen.All(phone.Run("wait 0.5", "tap 0", "drag 2 1", "state", "drag 1 0", "state"));
 
             // different shuttles don't merge
@@ -93,7 +80,7 @@ namespace Tests
         [Fact]
         public void TheSixthShuttleOpensTheNextLocation()
         {
-            using var phone = Player(save =>
+            using var phone = Phone.Player(edit: save =>
             {
                 Phone.Collect(save, 5);
                 Phone.PutShuttle(save, 0, 4, 50);
@@ -112,7 +99,7 @@ namespace Tests
         [Fact]
         public void PlanetsGainMailUpToTheirLimitAndWarnWhenTheirShuttlesWantMore()
         {
-            using var phone = Player(save => Phone.Items(save["Resources"]["PlanetDatas"])[0]["Mails"] = 9590);
+            using var phone = Phone.Player(edit: save => Phone.Items(save["Resources"]["PlanetDatas"])[0]["Mails"] = 9590);
             var screens = Screen.All(phone.Run("state", "wait 1.1", "state", "wait 1", "state"));
             Assert.Equal(new[] { "9590" }, screens[0].Planets);
             Assert.Equal(new[] { "9600" }, screens[1].Planets);
@@ -133,7 +120,7 @@ namespace Tests
         [Fact]
         public void TappingTheSkySpeedsTheShuttlesUp()
         {
-            using var phone = Player();
+            using var phone = Phone.Player();
             var screens = Screen.All(phone.Run("wait 0.5", "tap 0", "wait 1.3", "state", "tap 1", "space", "wait 1.3", "state"));
             Assert.Equal(40, screens[0].Coins);
             Assert.Equal(45, screens[1].Coins);

@@ -7,18 +7,6 @@ namespace Tests
     /// <summary>The six tutorial scenarios, each finished by the trigger its own code waits for.</summary>
     public class TutorialTests
     {
-        private static Phone Player(int passedTutorials, System.Action<JObject> edit)
-        {
-            var phone = new Phone();
-            phone.Run();
-            phone.EditSave(save =>
-            {
-                Phone.PassTutorials(save, passedTutorials);
-                edit(save);
-            });
-            return phone;
-        }
-
         private static int[] Passed(Phone phone) =>
             Phone.Items(phone.Save["Progress"]["PassedTutorialScenarios"]).Select(x => (int)x).ToArray();
 
@@ -43,7 +31,7 @@ namespace Tests
         [Fact]
         public void TheMergeScenarioShowsTheHandAfterFiveDeliveriesAndPassesOnAMerge()
         {
-            using var phone = Player(2, save => save["Resources"]["NumberOfDeliveries"] = 4);
+            using var phone = Phone.Player(2, save => save["Resources"]["NumberOfDeliveries"] = 4);
             var screens = Screen.All(phone.Run("wait 0.5", "state", "tap 0", "wait 2.5", "state", "drag 1 0", "state"));
 
             Assert.Equal("MergeShuttles", screens[0].Tutorial);
@@ -56,7 +44,7 @@ namespace Tests
         [Fact]
         public void TheBuyScenarioPassesOnATavernChangeAfterCoinsCameIn()
         {
-            using var phone = Player(3, save => { });
+            using var phone = Phone.Player(3);
             string output = phone.Run("wait 0.5", "tap 0", "wait 2.5", "buy");
             Assert.Contains("BuyShuttle (Tutorial.Scenarios.BuyHeroScenario) Finished!", output.Split("> buy")[1]);
             Assert.Equal(new[] { 1, 2, 3, 4 }, Passed(phone));
@@ -65,7 +53,7 @@ namespace Tests
         [Fact]
         public void ThePilotsAndPlanetScenariosPassWhenTheirPopupsOpen()
         {
-            using var phone = Player(4, save => Phone.Collect(save, 7));
+            using var phone = Phone.Player(4, save => Phone.Collect(save, 7));
             var screens = Screen.All(phone.Run("discord", "wait 0.5", "close", "wait 0.5", "state", "pilots", "wait 0.5", "state"));
             Assert.Equal("Upgrades", screens[0].Tutorial);
             Assert.StartsWith("Pilots take on", screens[1].Text("TutorialText"));
