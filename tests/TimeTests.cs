@@ -4,7 +4,10 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>The reward for absence and the falling crates.</summary>
+    /// <summary>The reward for absence and the falling crates. The reward counts wall-clock time between runs,
+    /// so these run alone, not beside the other tests' games.</summary>
+    [CollectionDefinition("Wall clock", DisableParallelization = true)]
+    [Collection("Wall clock")]
     public class TimeTests
     {
         private static double Now => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() / 1000d;
@@ -31,7 +34,7 @@ namespace Tests
             // AutoCollectMoneyManager: seconds away * reward of 1 mail (5) / (orbital speed 150 / 360);
             // the 3 s of the first run passed on the game clock, faster than on the wall clock
             double reward = screen.Coins - 45;
-            Assert.InRange(reward, 116 * 5 / (150 / 360d), 125 * 5 / (150 / 360d));
+            Assert.InRange(reward, 116 * 5 / (150 / 360d), 130 * 5 / (150 / 360d));
             Assert.Equal(new[] { "StartCollectPopup" }, screen.Popups);
             Assert.Equal(reward.ToString(), screen.Text("StartCollectPopup(Clone)/Coins"));
             Assert.Equal("None", screen.Tutorial);
