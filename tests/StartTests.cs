@@ -60,6 +60,11 @@ namespace Tests
             Assert.Equal(new[] { "PlayerLevelUpPopup" }, screen.Popups);
             Assert.Equal("2", screen.Text("PlayerLevelUpPopup(Clone)/Level"));
             Assert.True(screen.Shows("NewTavernPlace") && screen.Shows("NewSpacePlace"));
+
+            screen = phone.Play("state");
+            Assert.Equal("2", screen.Text("Level/LevelValue"));
+            Assert.Equal("$2000", screen.Cells[3]);
+            Assert.Equal(2, screen.Space.Length);
         }
 
         [Fact]
