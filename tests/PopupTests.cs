@@ -45,7 +45,7 @@ namespace Tests
             });
             var screen = phone.Play("store", "wait 0.5", "item 1", "item 4", "state");
             Assert.Equal(new[] { "StorePopup" }, screen.Popups);
-            Assert.Equal(5, screen.Output.Split('\n').Count(x => x.StartsWith("Canvas/Popups/StorePopup(Clone)/Content/StoreItem(Clone)/ShuttleName")));
+            Assert.Equal(5, screen.Output.Split('\n').Count(x => x.StartsWith("Canvas/Popups/StorePopup(Clone)/Content/StoreItem(Clone)/shuttleNameText")));
             Assert.Equal("S2", screen.Cells[2]);
             Assert.Equal(380, screen.Coins);
             Assert.Equal(1, (int)phone.Save["Statistic"]["NumberOfStoreCoinPurchases"]);
