@@ -45,18 +45,7 @@ namespace DG.Tweening
 
         public bool IsActive() => !killed;
 
-        public void Kill(bool complete = false)
-        {
-            if (killed)
-                return;
-            if (complete && !this.complete)
-            {
-                Start();
-                Render(1);
-                onComplete?.Invoke();
-            }
-            killed = true;
-        }
+        public void Kill() => killed = true;
 
         // Moves to the given time since the tween began, its delay included, firing the callbacks of the loops passed.
         internal void Goto(float time)
