@@ -15,16 +15,21 @@ namespace Tests
             Assert.Equal("BuyShuttleButton(hidden)", screen.Button("BuyShuttleButton"));
             Assert.Equal(".", screen.Cells[2]);
 
-            using var phone = Phone.Player(1, save => save["Resources"]["Money"] = 1000);
+            // the best of five opened shuttles, less ShuttleShopLag 3: the second one
+            using var phone = Phone.Player(1, save =>
+            {
+                Phone.Collect(save, 5);
+                save["Resources"]["Money"] = 1000;
+            });
             var screens = Screen.All(phone.Run("wait 0.5", "state", "buy", "state", "buy", "state"));
             Assert.Equal("BuyShuttleButton", screens[0].Button("BuyShuttleButton"));
-            Assert.Equal("30", screens[0].Text("BuyShuttleButton/ShuttlePrice"));
-            Assert.Equal("S1", screens[1].Cells[2]);
-            Assert.Equal(970, screens[1].Coins);
-            Assert.Equal("35", screens[1].Text("BuyShuttleButton/ShuttlePrice"));
+            Assert.Equal("120", screens[0].Text("BuyShuttleButton/ShuttlePrice"));
+            Assert.Equal("S2", screens[1].Cells[2]);
+            Assert.Equal(880, screens[1].Coins);
+            Assert.Equal("141", screens[1].Text("BuyShuttleButton/ShuttlePrice"));
             // no free cell: the button is off
             Assert.Equal("BuyShuttleButton(off)", screens[1].Button("BuyShuttleButton"));
-            Assert.Equal(970, screens[2].Coins);
+            Assert.Equal(880, screens[2].Coins);
 
             phone.EditSave(save => save["Resources"]["Money"] = 20);
             screen = phone.Play("wait 0.5", "drag 2 0", "buy", "state");

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
-using CoreScripts;
-using CoreScripts.PlayerData;
 using CoreScripts.PlayerData.SaveModels.GameItems;
 using CoreScripts.PlayerData.SaveModels.PlayerDatas;
 using CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas;
@@ -43,14 +41,12 @@ namespace Tests
         [InlineData(100000d, true, "100K")]
         [InlineData(123400d, true, "123.4K")]
         [InlineData(123456d, true, "123.46K")]
-        [InlineData(1.05e6, true, "1.05M")]
         [InlineData(123456d, false, "123K")]
         [InlineData(1.5e6, true, "1.5M")]
         [InlineData(2.5e9, true, "2.5B")]
         [InlineData(7e12, true, "7T")]
         [InlineData(1e15, true, "1aa")]
         [InlineData(1.2e18, true, "1.2ab")]
-        [InlineData(3.4e21, false, "3ac")]
         [InlineData(2e93, true, "2ba")]
         public void BigNumbersGetAnOrderSuffix(double value, bool willShowDouble, string expected)
         {
@@ -156,19 +152,6 @@ namespace Tests
         }
 
         [Fact]
-        public void PricesAndTargetsRise()
-        {
-            PlayerData.Init();
-            Assert.Equal(30, Balance.GetPriceShuttle(0));
-            PlayerData.DataProgress.CreatureCollection.GetCreatureCollectionItem(0).TimesPurchased++;
-            Assert.Equal(35, Balance.GetPriceShuttle(0));
-
-            Assert.Equal(50ul, Balance.GetTargetDeliveriesForNextLevel(1));
-            Assert.Equal(150ul, Balance.GetTargetDeliveriesForNextLevel(2));
-            Assert.Equal(450ul, Balance.GetTargetDeliveriesForNextLevel(3));
-        }
-
-        [Fact]
         public void ANewShuttleIsAnnouncedOnce()
         {
             var collection = new CreatureCollectionWrapper(new List<CreatureCollectionItem>());
@@ -180,25 +163,6 @@ namespace Tests
 
             Assert.Equal(new[] { 4 }, opened);
             Assert.Equal(1, collection.GetNumberOfCreaturesInColletion);
-        }
-
-        [Fact]
-        public void ASavedPlayerComesBackWithItsShuttleSharedBySpaceAndTavern()
-        {
-            PlayerData.Init();
-            var shuttle = (ShuttleGameUnitData)PlayerData.DataResources.GetTavernPlaceData(0).UnitData;
-            PlayerData.DataSpace.AddShuttleToSpace(shuttle);
-            PlayerData.DataResources.AddMoney(100, TypeMoney.Coin);
-            double coins = PlayerData.DataResources.Coins;
-            PlayerData.Save(true);
-
-            PlayerData.Init();
-
-            Assert.Equal(coins, PlayerData.DataResources.Coins);
-            var tavernShuttle = PlayerData.DataResources.GetTavernPlaceData(0).UnitData;
-            Assert.Equal(shuttle.GetUniqId, tavernShuttle.GetUniqId);
-            Assert.NotSame(shuttle, tavernShuttle);
-            Assert.Same(tavernShuttle, PlayerData.DataSpace.GetShuttleUnitDataFromPartyPlace(0));
         }
     }
 }

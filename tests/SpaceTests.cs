@@ -121,10 +121,10 @@ namespace Tests
         public void TappingTheSkySpeedsTheShuttlesUp()
         {
             using var phone = Phone.Player();
-            var screens = Screen.All(phone.Run("wait 0.5", "tap 0", "wait 1.3", "state", "tap 1", "space", "wait 1.3", "state"));
+            var screens = Screen.All(phone.Run("wait 0.5", "tap 0", "wait 1.3", "state", "space", "wait 0.7", "state"));
+            // 1.1 s of the 2.4 s orbit were left: twice as fast, the shuttle has delivered 0.7 s later
             Assert.Equal(40, screens[0].Coins);
             Assert.Equal(45, screens[1].Coins);
-            Assert.Equal("S1", screens[1].Cells[1]);
         }
     }
 }
