@@ -9,8 +9,6 @@ namespace UnityEngine.UI
     public class Text : Behaviour
     {
         [field: SerializeField] public string text { get; set; } = "";
-
-        [field: SerializeField] public Color color { get; set; } = Color.white;
     }
 
     public class Image : Behaviour
@@ -46,8 +44,6 @@ namespace UnityEngine.UI
             [SerializeField] List<Action> listeners = new List<Action>();
 
             public void AddListener(Action call) => listeners.Add(call);
-
-            public void RemoveAllListeners() => listeners.Clear();
 
             public void Invoke()
             {

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's audio: nothing is heard; an AudioSource keeps the last clip it played.
+// Stand-in for the Unity engine's audio: nothing is heard.
 namespace UnityEngine
 {
     public class AudioClip : Object
@@ -9,9 +9,8 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        // Host API: the clip played last, if any.
-        public AudioClip LastPlayed { get; private set; }
-
-        public void PlayOneShot(AudioClip clip) => LastPlayed = clip;
+        public void PlayOneShot(AudioClip clip)
+        {
+        }
     }
 }

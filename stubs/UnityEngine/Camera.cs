@@ -33,9 +33,8 @@ namespace UnityEngine
 
     public static class Screen
     {
-        // Host API: the setters let the host choose the screen size in pixels.
-        public static int width { get; set; } = 1080;
+        public static int width => 1080;
 
-        public static int height { get; set; } = 1920;
+        public static int height => 1920;
     }
 }

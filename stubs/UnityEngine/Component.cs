@@ -42,16 +42,6 @@ namespace UnityEngine
         [SerializeField] bool isEnabled = true;
         internal bool awoken, live, started;
 
-        public bool enabled
-        {
-            get => isEnabled;
-            set
-            {
-                isEnabled = value;
-                Refresh();
-            }
-        }
-
         public bool isActiveAndEnabled => !destroyed && isEnabled && gameObject.activeInHierarchy;
 
         // Awake once when first active in hierarchy, then OnEnable/OnDisable whenever active-and-enabled changes.

@@ -84,8 +84,6 @@ namespace UnityEngine
         public static float time => (float)EngineLoop.clock;
 
         public static float deltaTime { get; internal set; }
-
-        public static float realtimeSinceStartup => (float)EngineLoop.clock;
     }
 
     public enum KeyCode

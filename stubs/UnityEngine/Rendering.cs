@@ -39,8 +39,6 @@ namespace UnityEngine
 
         public void SetFloat(string name, float value) => floats[name] = value;
 
-        public float GetFloat(string name) => floats.TryGetValue(name, out var value) ? value : 0f;
-
         internal void CopyTo(MaterialPropertyBlock dest)
         {
             dest.floats.Clear();
