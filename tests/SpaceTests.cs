@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -94,6 +95,31 @@ namespace Tests
             Assert.Equal("Location 2", screens[1].Text("NewLocationPopup(Clone)/Location"));
             Assert.Equal(2, screens[1].Planets.Length);
             Assert.Contains("Analytics: location was opened", screens[1].Output);
+        }
+
+        [Fact]
+        public void TheLastShuttlesMergeIntoOneThatTheLastPlanetServes()
+        {
+            using var phone = Phone.Player(edit: save =>
+            {
+                Phone.Collect(save, 15);
+                save["Space"]["ActualIdLocation"] = 2;
+                var planets = Phone.Items(save["Resources"]["PlanetDatas"]);
+                planets[0]["Mails"] = 9600;
+                planets.Add(new JObject { ["$type"] = (string)planets[0]["$type"], ["Mails"] = 360000 });
+                planets.Add(new JObject { ["$type"] = (string)planets[0]["$type"], ["Mails"] = 25e6 });
+                Phone.PutShuttle(save, 0, 14, 50);
+                Phone.PutShuttle(save, 1, 14, 51);
+            });
+            var screens = Screen.All(phone.Run("wait 0.5", "drag 1 0", "wait 0.5", "state", "ok", "wait 1", "tap 0", "wait 70", "state"));
+
+            Assert.Equal("S16", screens[0].Cells[0]);
+            Assert.Equal(new[] { "NewShuttlePopup" }, screens[0].Popups);
+            // one orbit of 360 / (150 * 0.8^15) s with the full load of 2.65^15 mails from the third planet
+            Assert.Equal("S16", screens[1].Cells[0]);
+            Assert.Equal(40 + 5 * Math.Pow(2.65, 15), (double)phone.Save["Resources"]["Money"], 3);
+            Assert.Equal(new[] { "9600", "360K" }, screens[1].Planets.Take(2));
+            Assert.True((double)Phone.Items(phone.Save["Resources"]["PlanetDatas"])[2]["Mails"] < 25e6 - 2e6);
         }
 
         [Fact]

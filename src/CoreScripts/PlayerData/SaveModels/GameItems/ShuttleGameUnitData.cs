@@ -26,7 +26,10 @@ namespace CoreScripts.PlayerData.SaveModels.GameItems
 
         public int GetId => this.Id;
 
-        public int ShuttleClass => GameHelper.GetShuttleClass(this.Id);
+        /// <summary>
+        /// Класс шаттла; классы после последней планеты обслуживает последняя
+        /// </summary>
+        public int ShuttleClass => Math.Min(GameHelper.GetShuttleClass(this.Id), RemoteBalance.Values.PlanetBalnce.Length - 1);
 
         public void RefreshMaxMailValue()
         {
