@@ -39,10 +39,11 @@ namespace Tests
             Assert.Equal(new[] { 1, 2 }, Phone.Items(phone.Save["Progress"]["PassedTutorialScenarios"]).Select(x => (int)x));
             Assert.Equal(2, (int)phone.Save["Statistic"]["Session"]);
 
-            // the shuttle in space flies on and comes back
-            screen = phone.Play("wait 2.5", "state");
-            Assert.Equal(50, screen.Coins);
-            Assert.Equal(new[] { ".", "S1", "S1" }, screen.Cells.Take(3));
+            // the shuttle in space flies on and comes back; during the merge scenario the planet makes 16 mails a second
+            var screens = Screen.All(phone.Run("state", "wait 2.5", "state"));
+            Assert.Equal(50, screens[1].Coins);
+            Assert.Equal(new[] { ".", "S1", "S1" }, screens[1].Cells.Take(3));
+            Assert.Equal(int.Parse(screens[0].Planets[0]) + 2 * 16 - 1, int.Parse(screens[1].Planets[0]));
         }
 
         [Fact]

@@ -34,10 +34,8 @@ namespace Game.Controllers
             CoreScripts.PlayerData.PlayerData.DataProgress.CreatureCollection.NewHeroOpenedEvent += gameScenePopupController.OpenNewHeroPopup;
             CoreScripts.PlayerData.PlayerData.DataSpace.AddingShuttleFailed += gameScenePopupController.OpenNoSpacePopup;
 
-            if (!Tutorial.TutorialController.WillTutorialBeStarted())
-            {
-                StartGame();
-            }
+            Tutorial.TutorialController.WillTutorialBeStarted();
+            StartGame();
         }
 
         public void StartGame()
