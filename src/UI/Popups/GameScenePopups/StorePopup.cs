@@ -30,8 +30,8 @@ namespace UI.Popups.GameScenePopups
             if (!PlayerData.DataResources.RemoveMoney(Balance.GetPriceShuttle(idShuttle), TypeMoney.Coin))
                 return false;
 
-            PlayerData.DataResources.AddNewHeroToTavern(idShuttle);
             PlayerData.DataProgress.CreatureCollection.GetCreatureCollectionItem(idShuttle).TimesPurchased++;
+            PlayerData.DataResources.AddNewHeroToTavern(idShuttle);
             PlayerData.DataStatistic.NumberOfStoreCoinPurchases++;
 
             return true;
