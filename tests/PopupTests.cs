@@ -53,6 +53,8 @@ namespace Tests
             Assert.Equal(5, screen.Output.Split('\n').Count(x => x.StartsWith("Canvas/Popups/StorePopup(Clone)/Content/StoreItem(Clone)/shuttleNameText")));
             Assert.Equal("S2", screen.Cells[2]);
             Assert.Equal(380, screen.Coins);
+            // the quick buy sells the same shuttle, at its new price
+            Assert.Equal("141", screen.Text("BuyShuttleButton/ShuttlePrice"));
             Assert.Equal(1, (int)phone.Save["Statistic"]["NumberOfStoreCoinPurchases"]);
         }
 
