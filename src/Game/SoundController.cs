@@ -15,7 +15,7 @@ namespace Game
             if (audioSource == null)
                 audioSource = new GameObject("SoundController").AddComponent<AudioSource>();
 
-            audioSource.PlayOneShot(new AudioClip(soundName.ToString()));
+            audioSource.PlayOneShot(Resources.Load<AudioClip>(soundName.ToString()));
         }
     }
 }
