@@ -12,7 +12,7 @@ using UnityEngine.UI;
 public class StoreItem : MonoBehaviour
 {
     [SerializeField] protected BuyButton buyButton;
-    [SerializeField] private DataBaseOfUnits shuttleDB;
+    [SerializeField] private DataBaseOfUnits dataBaseOfUnits;
     [SerializeField] private Image shuttleImage;
     [SerializeField] private Text shuttleNameText;
 
@@ -35,8 +35,8 @@ public class StoreItem : MonoBehaviour
 
     public virtual void SetCharacter()
     {
-        shuttleImage.sprite = shuttleDB.GetUnit(id);
-        shuttleNameText.text = shuttleDB.GetUnitName(id);
+        shuttleImage.sprite = dataBaseOfUnits.GetUnit(id);
+        shuttleNameText.text = dataBaseOfUnits.GetUnitName(id);
     }
 
     protected virtual void RefreshPrice()
