@@ -1,9 +1,13 @@
-// Stand-in for the Unity engine's event system types: the pointer data and the handler interfaces that the host calls.
+// Stand-in for the Unity engine's event system types: the input module, the pointer data and the handler interfaces that the host calls.
 namespace UnityEngine.EventSystems
 {
     public class PointerEventData
     {
         public Vector2 position { get; set; }
+    }
+
+    public class StandaloneInputModule : MonoBehaviour
+    {
     }
 
     public interface IPointerClickHandler

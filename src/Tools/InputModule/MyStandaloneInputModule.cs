@@ -1,11 +1,11 @@
-using UnityEngine;
+using UnityEngine.EventSystems;
 
 namespace Tools.InputModule
 {
     /// <summary>
     /// Модуль ввода сцены (на него ссылается TutorialController)
     /// </summary>
-    public class MyStandaloneInputModule : MonoBehaviour
+    public class MyStandaloneInputModule : StandaloneInputModule
     {
     }
 }
