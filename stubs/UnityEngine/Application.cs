@@ -54,6 +54,14 @@ namespace UnityEngine
     }
 
     [AttributeUsage(AttributeTargets.Class)]
+    public sealed class DefaultExecutionOrderAttribute : Attribute
+    {
+        public DefaultExecutionOrderAttribute(int order) => this.order = order;
+
+        public int order { get; }
+    }
+
+    [AttributeUsage(AttributeTargets.Class)]
     public sealed class ExecuteInEditModeAttribute : Attribute
     {
     }

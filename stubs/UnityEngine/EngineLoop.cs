@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using DG.Tweening;
 
 namespace UnityEngine
@@ -18,14 +19,14 @@ namespace UnityEngine
         // Host API: the live root objects in creation order, for printing the screen.
         public static IReadOnlyList<GameObject> Roots => objects.Where(o => o.transform.parent == null).ToList();
 
-        // Host API: one frame: Starts, FixedUpdate, Update, coroutines, tweens, end-of-frame coroutines, destroys.
+        // Host API: one frame: Starts (by execution order, stable), FixedUpdate, Update, coroutines, tweens, end-of-frame coroutines, destroys.
         public static void Frame(float deltaTime)
         {
             frame++;
             clock += deltaTime;
             Time.deltaTime = deltaTime;
             Input.BeginFrame();
-            foreach (var behaviour in behaviours.ToArray())
+            foreach (var behaviour in behaviours.ToArray().OrderBy(b => b.GetType().GetCustomAttribute<DefaultExecutionOrderAttribute>()?.order ?? 0))
             {
                 if (behaviour.live && !behaviour.started)
                 {

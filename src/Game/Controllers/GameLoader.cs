@@ -7,6 +7,7 @@ namespace Game.Controllers
     /// <summary>
     /// Запуск игры: последним в Start сцены загружает баланс, затем данные игрока (их загрузка запускает MainGameController)
     /// </summary>
+    [DefaultExecutionOrder(1000)]
     public class GameLoader : MonoBehaviour
     {
         [SerializeField] private string balanceLink;
