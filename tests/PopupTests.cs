@@ -106,13 +106,16 @@ namespace Tests
         [Fact]
         public void PopupsCloseByTheirButtonAndTheTopOneByTheBackKey()
         {
-            using var phone = Phone.Player();
-            var screens = Screen.All(phone.Run("discord", "wait 0.5", "state", "close", "wait 0.5", "state",
-                "discord", "wait 0.5", "tap 0", "tap 1", "wait 0.5", "state", "back", "wait 0.5", "state", "back", "wait 0.5", "state"));
+            using var phone = Phone.Player(edit: save => save["Resources"]["NumberOfDeliveries"] = 49);
+            var screens = Screen.All(phone.Run("wait 0.5", "tap 0", "discord", "wait 0.5", "tap 1", "state", "close", "wait 0.5", "state",
+                "discord", "wait 2.5", "state", "back", "wait 0.5", "state", "back", "wait 0.5", "state"));
 
+            // the open popup takes the tap: no NoSpacePopup for the second shuttle
             Assert.Equal(new[] { "DiscordPopup" }, screens[0].Popups);
+            Assert.Equal("S1", screens[0].Cells[1]);
             Assert.Equal(0, screens[1].PopupCount);
-            Assert.Equal(new[] { "DiscordPopup", "NoSpacePopup" }, screens[2].Popups);
+            // the delivery's level-up opens over the open popup
+            Assert.Equal(new[] { "DiscordPopup", "PlayerLevelUpPopup" }, screens[2].Popups);
             Assert.Equal(2, screens[2].PopupCount);
             Assert.Equal(new[] { "DiscordPopup" }, screens[3].Popups);
             Assert.Empty(screens[4].Popups);
