@@ -26,12 +26,16 @@ namespace UnityEngine
             clock += deltaTime;
             Time.deltaTime = deltaTime;
             Input.BeginFrame();
-            foreach (var behaviour in behaviours.ToArray().OrderBy(b => b.GetType().GetCustomAttribute<DefaultExecutionOrderAttribute>()?.order ?? 0))
+            // only a Start can make another script live, so without a pending one there is nothing to sort
+            if (behaviours.Exists(b => b.live && !b.started))
             {
-                if (behaviour.live && !behaviour.started)
+                foreach (var behaviour in behaviours.ToArray().OrderBy(b => b.GetType().GetCustomAttribute<DefaultExecutionOrderAttribute>()?.order ?? 0))
                 {
-                    behaviour.started = true;
-                    behaviour.Send("Start");
+                    if (behaviour.live && !behaviour.started)
+                    {
+                        behaviour.started = true;
+                        behaviour.Send("Start");
+                    }
                 }
             }
             SendToStarted("FixedUpdate");
