@@ -39,12 +39,11 @@ namespace UnityEngine
     {
         static readonly Dictionary<(Type, string, int), MethodInfo> messages = new Dictionary<(Type, string, int), MethodInfo>();
 
-        [SerializeField] bool isEnabled = true;
         internal bool awoken, live, started;
 
-        public bool isActiveAndEnabled => !destroyed && isEnabled && gameObject.activeInHierarchy;
+        public bool isActiveAndEnabled => !destroyed && gameObject.activeInHierarchy;
 
-        // Awake once when first active in hierarchy, then OnEnable/OnDisable whenever active-and-enabled changes.
+        // Awake once when first active in hierarchy, then OnEnable/OnDisable whenever that changes.
         internal override void Refresh(bool dying = false)
         {
             if (destroyed)
@@ -54,7 +53,7 @@ namespace UnityEngine
                 awoken = true;
                 Send("Awake");
             }
-            bool enable = !dying && isEnabled && gameObject.activeInHierarchy;
+            bool enable = !dying && gameObject.activeInHierarchy;
             if (enable && !live)
             {
                 live = true;
