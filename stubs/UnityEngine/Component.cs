@@ -8,7 +8,14 @@ namespace UnityEngine
 {
     public class Component : Object
     {
-        public GameObject gameObject { get; internal set; }
+        GameObject owner;
+
+        // As in the engine, a destroyed component's object can't be reached any more.
+        public GameObject gameObject
+        {
+            get => destroyed ? throw new InvalidOperationException(GetType().Name + " was destroyed, but a script still uses it") : owner;
+            internal set => owner = value;
+        }
 
         public Transform transform => gameObject.transform;
 

@@ -173,6 +173,7 @@ namespace UI.Popups.Core
 			NoEvent = null;
 			ClosedEvent = null;
 			OpenedEvent = null;
+			BackPressHandler.BackPressEvent -= OnBackPress;
 
 			Cg.DOKill();
 			PopupWindowRectTransform.DOKill();
