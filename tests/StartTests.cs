@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using Xunit;
 
 namespace Tests
@@ -105,6 +107,15 @@ namespace Tests
             using var other = new Phone { BalanceLink = new Uri(Path.Combine(phone.Folder, "missing.csv")).AbsoluteUri };
             screen = other.Play("wait 0.5", "state");
             Assert.Contains("Error: Empty response from url " + other.BalanceLink, screen.Output);
+            Assert.Equal(40, screen.Coins);
+
+            // a server that takes the request and never answers: the start gives up after its 1000 frames
+            var silent = new TcpListener(IPAddress.Loopback, 0);
+            silent.Start();
+            using var waiting = new Phone { BalanceLink = $"http://localhost:{((IPEndPoint)silent.LocalEndpoint).Port}/balance.csv" };
+            screen = waiting.Play("wait 0.5", "state");
+            silent.Stop();
+            Assert.Contains("Error: Timeout on fetching current balance", screen.Output);
             Assert.Equal(40, screen.Coins);
         }
     }

@@ -1,4 +1,5 @@
 using System.Globalization;
+using System.Threading;
 using UnityEngine;
 
 namespace CoreScripts
@@ -27,7 +28,12 @@ namespace CoreScripts
 
             int waitingFrames = 0;
             const int maxWaitingFrames = 1000;
-            while (!www.isDone && string.IsNullOrEmpty(www.error)) { }
+            const int frameMilliseconds = 10;
+            while (!www.isDone && string.IsNullOrEmpty(www.error) && waitingFrames < maxWaitingFrames)
+            {
+                Thread.Sleep(frameMilliseconds);
+                waitingFrames++;
+            }
 
             if (!(waitingFrames < maxWaitingFrames))
             {
