@@ -20,6 +20,7 @@ namespace Tutorial.Scenarios
 
         void TryToStart(double money, TypeMoney type)
         {
+            PlayerData.DataResources.AddMoneyEvent -= TryToStart;
             QuickBuyHeroButton.SetActive(true);
             PlayerData.DataResources.TavernRefreshedEvent += CheckTavern;
         }
