@@ -106,7 +106,7 @@ namespace UI.Popups.Core
 
 		protected virtual void Show()
 		{
-			Cg.DOFade(1, AnimTimeAppear).OnComplete(OnOpenWindowComplete);
+			Cg.DOFade(1, AnimTimeAppear).SetUpdate(true).OnComplete(OnOpenWindowComplete);
 		}
 
 		public virtual void Close()

@@ -8,7 +8,7 @@ namespace UI.Popups.Core.AnimatedPopups
         protected override void Show()
         {
             PopupWindowRectTransform.anchoredPosition = PopupWindowRectTransform.anchoredPosition.SetY(ParentRectTransform.sizeDelta.y);
-            PopupWindowRectTransform.DOAnchorPosY(0, AnimTimeAppear).SetEase(EasyShow);
+            PopupWindowRectTransform.DOAnchorPosY(0, AnimTimeAppear).SetEase(EasyShow).SetUpdate(true);
             base.Show();
         }
 

@@ -17,7 +17,7 @@ namespace UI.Popups.Core.AnimatedPopups
         protected override void Show()
         {
             PopupWindowRectTransform.localScale = new Vector3(startScale, startScale, startScale);
-            PopupWindowRectTransform.DOScale(1, AnimTimeAppear).SetEase(EasyShow);
+            PopupWindowRectTransform.DOScale(1, AnimTimeAppear).SetEase(EasyShow).SetUpdate(true);
             base.Show();
         }
 
