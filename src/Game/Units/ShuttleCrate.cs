@@ -28,8 +28,9 @@ namespace Game.Units
 		public void FallDown()
 		{
 			var duration = 3;
+			var landingHeight = skin.transform.localPosition.y;
 			skin.transform.localPosition += Vector3.up * 80;
-			skin.transform.DOLocalMoveY(duration, 1).SetDelay(UnityEngine.Random.Range(0f, 1f)).SetEase(Ease.InQuad);
+			skin.transform.DOLocalMoveY(landingHeight, duration).SetDelay(UnityEngine.Random.Range(0f, 1f)).SetEase(Ease.InQuad);
 		}
 	}
 }
