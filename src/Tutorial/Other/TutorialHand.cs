@@ -181,7 +181,7 @@ namespace Tutorial.Other
             {
                 yield return update;
                 time -= Time.deltaTime;
-                var nowScale = Mathf.Lerp(startScale, endScale, startTime - time);
+                var nowScale = Mathf.Lerp(startScale, endScale, (startTime - time) / startTime);
                 transform.localScale = Vector3.one * nowScale;
             }
             transform.localScale = Vector3.one * endScale;
@@ -191,6 +191,8 @@ namespace Tutorial.Other
         public void StopSliding()
         {
             simpleHandTransform.localScale = Vector3.one;
+            transform.localScale = Vector3.one;
+            clickHandGameObject.SetActive(false);
 
             if(sliding != null)
                 StopCoroutine(sliding);

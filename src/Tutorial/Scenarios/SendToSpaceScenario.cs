@@ -19,7 +19,7 @@ namespace Tutorial.Scenarios
         public override bool TryToActivateTutorialScenario()
         {
             StartTutorial();
-            return false;
+            return true;
         }
 
         protected override void StartTutorial()

@@ -35,7 +35,8 @@ namespace Game.Tavern.InteractiveLogics
                 
                 if (BasePopup.GetCountPopups == 0)
                     StartGlowing(0);
-                BasePopup.NumberOfPopupsChangedEvent += StartGlowing;
+                else
+                    BasePopup.NumberOfPopupsChangedEvent += StartGlowing;
             }
             
         }
@@ -71,6 +72,7 @@ namespace Game.Tavern.InteractiveLogics
             if (numberOfPopups != 0)
                 return;
             
+            BasePopup.NumberOfPopupsChangedEvent -= StartGlowing;
             var sequence = DOTween.Sequence();
             sequence.Append(DOVirtual.Float(0, 1, .5f, value =>
             {
