@@ -118,6 +118,7 @@ namespace Tests
             Assert.Equal(new[] { "DiscordPopup", "PlayerLevelUpPopup" }, screens[2].Popups);
             Assert.Equal(2, screens[2].PopupCount);
             Assert.Equal(new[] { "DiscordPopup" }, screens[3].Popups);
+            // the first Discord popup, closed and destroyed, no longer takes the back key before this one
             Assert.Empty(screens[4].Popups);
             Assert.Equal(0, screens[4].PopupCount);
         }
