@@ -68,9 +68,9 @@ namespace Tests
         [Fact]
         public void TimesAreWrittenAsClocks()
         {
-            Assert.Equal("01:02:05", GameHelper.GetTimeStringLikeTimer(3725.9, true, withAnimDevide: false));
-            Assert.Equal("01:02", GameHelper.GetTimeStringLikeTimer(3725, false, withAnimDevide: false));
-            Assert.Equal("00:00:00", GameHelper.GetTimeStringLikeTimer(-5, true, withAnimDevide: false));
+            Assert.Equal("01:02:05", GameHelper.GetTimeStringLikeTimer(3725.9, true, withAnimDivide: false));
+            Assert.Equal("01:02", GameHelper.GetTimeStringLikeTimer(3725, false, withAnimDivide: false));
+            Assert.Equal("00:00:00", GameHelper.GetTimeStringLikeTimer(-5, true, withAnimDivide: false));
             Assert.Equal("62:05", GameHelper.GetTimeStringMinutesSeconds(3725, false));
             Assert.Equal("00:00", GameHelper.GetTimeStringMinutesSeconds(-5, false));
             Assert.Equal("26:00:09", GameHelper.GetTimeStringLikeClock(93609, true));
@@ -162,7 +162,7 @@ namespace Tests
             collection.TryAddCreatureToCollection(4);
 
             Assert.Equal(new[] { 4 }, opened);
-            Assert.Equal(1, collection.GetNumberOfCreaturesInColletion);
+            Assert.Equal(1, collection.GetNumberOfCreaturesInCollection);
         }
     }
 }

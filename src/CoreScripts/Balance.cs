@@ -44,7 +44,7 @@ namespace CoreScripts
         /// </summary>
         public static int GetOptimalShuttleId()
         {
-            int bestShuttle = PlayerData.PlayerData.DataProgress.CreatureCollection.GetNumberOfCreaturesInColletion - 1;
+            int bestShuttle = PlayerData.PlayerData.DataProgress.CreatureCollection.GetNumberOfCreaturesInCollection - 1;
 
             return Math.Max(0, bestShuttle - Values.ShuttleShopLag);
         }
@@ -65,7 +65,7 @@ namespace CoreScripts
         public static double GetPriceForUpgradeShuttleClass(int idClass)
         {
             int level = PlayerData.PlayerData.DataProgress.GetRocketClassData(idClass).LevelOfMaxMailValues;
-            RemoteValues.PlanetValues planet = Values.PlanetBalnce[idClass];
+            RemoteValues.PlanetValues planet = Values.PlanetBalance[idClass];
 
             return GameHelper.GetNumberAsFormatPrice(planet.ShuttleUpgradeBase * Math.Pow(planet.ShuttleUpgradeRate, level));
         }

@@ -71,22 +71,22 @@ namespace CoreScripts
         {
             values = new RemoteValues();
 
-            values.PlanetBalnce = new RemoteValues.PlanetValues[3];
+            values.PlanetBalance = new RemoteValues.PlanetValues[3];
 
             for (int cellIndex = 0; cellIndex < 3; cellIndex++)
             {
                 const int valueCellIndex = 1;
-                values.PlanetBalnce[cellIndex] = new RemoteValues.PlanetValues();
+                values.PlanetBalance[cellIndex] = new RemoteValues.PlanetValues();
 
-                values.PlanetBalnce[cellIndex].MailLimit        = ParseValue(valueTable[1][valueCellIndex + cellIndex]);
-                values.PlanetBalnce[cellIndex].MailRate         = ParseValue(valueTable[2][valueCellIndex + cellIndex]);
-                values.PlanetBalnce[cellIndex].MailUpgradeBase  = ParseValue(valueTable[4][valueCellIndex + cellIndex]);
-                values.PlanetBalnce[cellIndex].MailUpgradeRate  = ParseValue(valueTable[5][valueCellIndex + cellIndex]);
-                values.PlanetBalnce[cellIndex].MailUpgradeValue = ParseValue(valueTable[6][valueCellIndex + cellIndex]);
+                values.PlanetBalance[cellIndex].MailLimit        = ParseValue(valueTable[1][valueCellIndex + cellIndex]);
+                values.PlanetBalance[cellIndex].MailRate         = ParseValue(valueTable[2][valueCellIndex + cellIndex]);
+                values.PlanetBalance[cellIndex].MailUpgradeBase  = ParseValue(valueTable[4][valueCellIndex + cellIndex]);
+                values.PlanetBalance[cellIndex].MailUpgradeRate  = ParseValue(valueTable[5][valueCellIndex + cellIndex]);
+                values.PlanetBalance[cellIndex].MailUpgradeValue = ParseValue(valueTable[6][valueCellIndex + cellIndex]);
 
-                values.PlanetBalnce[cellIndex].ShuttleUpgradeBase = ParseValue(valueTable[8][valueCellIndex + cellIndex]);
-                values.PlanetBalnce[cellIndex].ShuttleUpgradeRate = ParseValue(valueTable[9][valueCellIndex + cellIndex]);
-                values.PlanetBalnce[cellIndex].ShuttleUpgradeValue = ParseValue(valueTable[10][valueCellIndex + cellIndex]);
+                values.PlanetBalance[cellIndex].ShuttleUpgradeBase = ParseValue(valueTable[8][valueCellIndex + cellIndex]);
+                values.PlanetBalance[cellIndex].ShuttleUpgradeRate = ParseValue(valueTable[9][valueCellIndex + cellIndex]);
+                values.PlanetBalance[cellIndex].ShuttleUpgradeValue = ParseValue(valueTable[10][valueCellIndex + cellIndex]);
             }
 
             values.MailPrice                = ParseValue(valueTable[12][1]);

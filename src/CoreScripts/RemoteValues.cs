@@ -17,7 +17,7 @@ namespace CoreScripts
             public double ShuttleUpgradeValue;
         }
 
-        public PlanetValues[] PlanetBalnce = new PlanetValues[3]
+        public PlanetValues[] PlanetBalance = new PlanetValues[3]
         {
             new PlanetValues()
             {

@@ -74,17 +74,17 @@ namespace Game
 
             string resultString = number.ToString("0.00", CultureInfo.InvariantCulture);
 
-            int substringLenght = resultString.Length;
+            int substringLength = resultString.Length;
             for (int i = 0; i < resultString.Length; i++)
             {
                 int symbolPosition = resultString.Length - 1 - i;
                 if (resultString[symbolPosition] == '0')
                 {
-                    substringLenght = symbolPosition;
+                    substringLength = symbolPosition;
                 }
                 else if (resultString[symbolPosition] == '.')
                 {
-                    substringLenght = symbolPosition;
+                    substringLength = symbolPosition;
                     break;
                 }
                 else
@@ -92,7 +92,7 @@ namespace Game
                     break;
                 }
             }
-            resultString = resultString.Substring(0, substringLenght);
+            resultString = resultString.Substring(0, substringLength);
             return $"{resultString}{optional}";
         }
 
@@ -150,27 +150,27 @@ namespace Game
             return roundedValue * accuracy;
         }
 
-        public static string GetTimeStringLikeTimer(TimeLeft time, bool withSecond, bool withAnimDevide = true)
+        public static string GetTimeStringLikeTimer(TimeLeft time, bool withSecond, bool withAnimDivide = true)
         {
             string output;
 
-            string animDivader = withAnimDevide ? GetAnimDivide : ":";
+            string animDivider = withAnimDivide ? GetAnimDivider : ":";
 
             if (withSecond)
             {
-                output = $"{time.Hours:00}{animDivader}{time.Minutes:00}{animDivader}{time.Seconds:00}";
+                output = $"{time.Hours:00}{animDivider}{time.Minutes:00}{animDivider}{time.Seconds:00}";
             }
             else
             {
-                output = $"{time.Hours:00}{animDivader}{time.Minutes:00}";
+                output = $"{time.Hours:00}{animDivider}{time.Minutes:00}";
             }
 
             return output;
         }
 
-        private static string GetAnimDivide => Mathf.Abs((float)Math.Sin(Time.time * 3)) > 0.5f ? ":" : "  ";
+        private static string GetAnimDivider => Mathf.Abs((float)Math.Sin(Time.time * 3)) > 0.5f ? ":" : "  ";
 
-        public static string GetTimeStringLikeTimer(double time, bool withSecond, bool withAnimDevide = true)
+        public static string GetTimeStringLikeTimer(double time, bool withSecond, bool withAnimDivide = true)
         {
             time = Math.Max(time, 0);
 
@@ -180,21 +180,21 @@ namespace Game
 
             string output;
 
-            string animDivader = withAnimDevide ? GetAnimDivide : ":";
+            string animDivider = withAnimDivide ? GetAnimDivider : ":";
 
             if (withSecond)
             {
-                output = $"{hours:00}{animDivader}{minutes:00}{animDivader}{seconds:00}";
+                output = $"{hours:00}{animDivider}{minutes:00}{animDivider}{seconds:00}";
             }
             else
             {
-                output = $"{hours:00}{animDivader}{minutes:00}";
+                output = $"{hours:00}{animDivider}{minutes:00}";
             }
 
             return output;            
         }
 
-        public static string GetTimeStringMinutesSeconds(double time, bool withAnimDevide = true)
+        public static string GetTimeStringMinutesSeconds(double time, bool withAnimDivide = true)
         {
             time = Math.Max(time, 0);
 
@@ -202,9 +202,9 @@ namespace Game
             int minutes = (((int)time / 60) % 60);
             int seconds = (int)time % 60;
 
-            string animDivader = withAnimDevide ? GetAnimDivide : ":";
+            string animDivider = withAnimDivide ? GetAnimDivider : ":";
 
-            string output = $"{hours * 60 + minutes:00}{animDivader}{seconds:00}";
+            string output = $"{hours * 60 + minutes:00}{animDivider}{seconds:00}";
 
             return output;
         }

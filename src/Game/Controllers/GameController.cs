@@ -56,7 +56,7 @@ namespace Game.Controllers
                     return;
                 }
 
-                int creaturesInCollection = CoreScripts.PlayerData.PlayerData.DataProgress.CreatureCollection.GetNumberOfCreaturesInColletion;
+                int creaturesInCollection = CoreScripts.PlayerData.PlayerData.DataProgress.CreatureCollection.GetNumberOfCreaturesInCollection;
                 int pathLevel = creaturesInCollection - 4;
                 pathLevel = Mathf.Max(0, pathLevel);
                 CoreScripts.PlayerData.PlayerData.DataResources.AddNewCrateToTavern(pathLevel);
@@ -74,7 +74,7 @@ namespace Game.Controllers
             double timeOfLastSave = CoreScripts.PlayerData.PlayerData.GetSyncTimeOfLastSave;
             double offlineTime = actualTime - timeOfLastSave;
 
-            if (TimeSynchronizer.IsTimeSyncronized)
+            if (TimeSynchronizer.IsTimeSynchronized)
             {
                 CoreScripts.PlayerData.PlayerData.GetSyncTimeOfLastSave = actualTime;
                 if (timeOfLastSave <= 0)
@@ -82,7 +82,7 @@ namespace Game.Controllers
                     return;
                 }
             }
-            if (!TimeSynchronizer.IsTimeSyncronized)
+            if (!TimeSynchronizer.IsTimeSynchronized)
             {
                 TimeController.Instance.HardSetSyncTime(timeOfLastSave);
                 return;

@@ -28,7 +28,7 @@ namespace Game.Planets
 
             foreach (var shuttleGameUnitData in PlayerData.DataSpace.GetAllShuttlesOfClass(this.idPlanet))
             {
-                double efficiency = CoinsPerSecond.GetPlanetEfficency(shuttleGameUnitData.ShuttleClass);
+                double efficiency = CoinsPerSecond.GetPlanetEfficiency(shuttleGameUnitData.ShuttleClass);
 
                 double shuttleRew = shuttleGameUnitData.MaxMailsValue * efficiency;
                 float prod = 360f / Balance.GetOrbitalSpeed(shuttleGameUnitData.GetId) / SpaceShuttle.SpeedMultiplier;

@@ -130,7 +130,7 @@ namespace Game.Space
         private void DeliverMails(SpaceShuttle shuttle)
         {
             var shuttleData = shuttle.Data;
-            double efficiency = CoinsPerSecond.GetPlanetEfficency(shuttleData.ShuttleClass);
+            double efficiency = CoinsPerSecond.GetPlanetEfficiency(shuttleData.ShuttleClass);
 
             shuttleData.MailsValue = PlayerData.DataResources.PlanetsDataWrapper.TakeMails(shuttleData.ShuttleClass, shuttleData.MaxMailsValue * efficiency);
             PlayerData.DataResources.AddMoney(Balance.GetReward(shuttleData.MailsValue), TypeMoney.Coin);

@@ -127,8 +127,8 @@ namespace Game.Tavern
                 if (tavernPlaceData.UnitData.GetTypeGameUnit != TypeGameUnit.Shuttle) continue;
                 if (tavernPlaceData.UnitData.BusyState != TypeGameUnitStates.Working) continue;
 
-                var shutlleId = (int)(tavernPlaceData.UnitData as ShuttleGameUnitData).GetId;
-                if (shutlleId >= level) continue;
+                var shuttleId = (int)(tavernPlaceData.UnitData as ShuttleGameUnitData).GetId;
+                if (shuttleId >= level) continue;
                 tavernPlaceData.UnitData.BusyState = TypeGameUnitStates.Autopilot;
                 var shuttle = tavernCells[idPlace].GetActualUnit as UnitShuttle;
                 shuttle.SetTavernState();

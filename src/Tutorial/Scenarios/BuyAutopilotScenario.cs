@@ -23,7 +23,7 @@ namespace Tutorial.Scenarios
         {
             if (count == 0)
             {
-                if (PlayerData.DataProgress.CreatureCollection.GetNumberOfCreaturesInColletion < 7)
+                if (PlayerData.DataProgress.CreatureCollection.GetNumberOfCreaturesInCollection < 7)
                     return;
 
                 StartTutorial();

@@ -15,18 +15,18 @@ namespace Tutorial.Scenarios
 
         public override bool TryToActivateTutorialScenario()
         {
-            PlayerData.DataResources.CoinsPerSecond.OnNotEfficent += TryToStart;
+            PlayerData.DataResources.CoinsPerSecond.OnNotEfficient += TryToStart;
             return false;
         }
 
         void TryToStart()
         {
-            if (PlayerData.DataProgress.CreatureCollection.GetNumberOfCreaturesInColletion < 8)
+            if (PlayerData.DataProgress.CreatureCollection.GetNumberOfCreaturesInCollection < 8)
                 return;
 
             StartTutorial();
 
-            PlayerData.DataResources.CoinsPerSecond.OnNotEfficent -= TryToStart;
+            PlayerData.DataResources.CoinsPerSecond.OnNotEfficient -= TryToStart;
 
             Button.DOScale(Vector3.one * 1.2f, 0.8f).SetEase(Ease.InOutFlash).SetLoops(-1, LoopType.Yoyo);
             Highlight.SetActive(true);

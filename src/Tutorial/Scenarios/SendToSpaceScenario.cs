@@ -43,7 +43,7 @@ namespace Tutorial.Scenarios
         private void PartyRefreshed()
         {
             PlayerData.DataSpace.ChangedSpacePlacesEvent -= PartyRefreshed;
-            PlayerData.DataProgress.UsersPathData.FirstSendingToBattleIsComplite();
+            PlayerData.DataProgress.UsersPathData.FirstSendingToSpaceIsComplete();
             tutorialTriangle.Stop();
 
             FinishTutorial();

@@ -67,8 +67,8 @@ namespace UI.GameUI
             if (!Tutorial.TutorialController.IsTutorialStepPass(Tutorial.Enums.TypeTutorialScenario.SendToSpace))
                 buyShuttleButton.gameObject.SetActive(false);
             
-            buyShuttleButton.interactable = PlayerData.DataResources.IsEnoughtMoneyForRemove(PriceForNextHero, Game.Enums.TypeMoney.Coin);
-            buyShuttleButton.interactable = buyShuttleButton.interactable & PlayerData.DataResources.HasEmptyPlacesAtTheTaver();
+            buyShuttleButton.interactable = PlayerData.DataResources.IsEnoughMoneyForRemove(PriceForNextHero, Game.Enums.TypeMoney.Coin);
+            buyShuttleButton.interactable = buyShuttleButton.interactable & PlayerData.DataResources.HasEmptyPlacesAtTheTavern();
 
             priceOfHero.text = Game.GameHelper.FormatBigNumeric(PriceForNextHero);
         }
@@ -96,7 +96,7 @@ namespace UI.GameUI
 
         private void CheckAvailableBuyUpgradeButton()
         {
-            if (PlayerData.DataProgress.CreatureCollection.GetNumberOfCreaturesInColletion > 6)
+            if (PlayerData.DataProgress.CreatureCollection.GetNumberOfCreaturesInCollection > 6)
                 pilotsStoreButton.gameObject.SetActive(true);
             else
                 pilotsStoreButton.gameObject.SetActive(false);
@@ -104,7 +104,7 @@ namespace UI.GameUI
 
         private void CheckUpgradesButton()
         {
-            if (PlayerData.DataProgress.CreatureCollection.GetNumberOfCreaturesInColletion > 7)
+            if (PlayerData.DataProgress.CreatureCollection.GetNumberOfCreaturesInCollection > 7)
                 upgradeStoreButton.gameObject.SetActive(true);
             else
                 upgradeStoreButton.gameObject.SetActive(false);

@@ -54,15 +54,15 @@ namespace UI.GameUI
         {
             int playerLevel = PlayerData.DataResources.GetPlayerLevel;
             ulong numberOfDeliveries = PlayerData.DataResources.GetNumberOfDeliveries;
-            ulong targetDelivaeriesForLevel = Balance.GetTargetDeliveriesForNextLevel(playerLevel);
-            float progressValue = (float)((double)numberOfDeliveries/(double)targetDelivaeriesForLevel);
-            string progressValueText = $"{GameHelper.FormatBigNumeric(numberOfDeliveries, false)} / {GameHelper.FormatBigNumeric(targetDelivaeriesForLevel, false)}";
+            ulong targetDeliveriesForLevel = Balance.GetTargetDeliveriesForNextLevel(playerLevel);
+            float progressValue = (float)((double)numberOfDeliveries/(double)targetDeliveriesForLevel);
+            string progressValueText = $"{GameHelper.FormatBigNumeric(numberOfDeliveries, false)} / {GameHelper.FormatBigNumeric(targetDeliveriesForLevel, false)}";
             this.playerLevel.SetDeliveries(progressValue, progressValueText);
         }
 
         private void CheckVisibleCoinsPerSecond()
         {
-            if (!PlayerData.DataProgress.UsersPathData.IsFirstSendingToSpaceComplite)
+            if (!PlayerData.DataProgress.UsersPathData.IsFirstSendingToSpaceComplete)
             {
                 return;
             }

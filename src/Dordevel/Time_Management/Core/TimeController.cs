@@ -22,7 +22,7 @@ namespace Dordevel.Time_Management.Core
 
         public static void AddHandlerOnSynchronizedTime(Action handler)
         {
-            if (TimeSynchronizer.IsTimeSyncronized)
+            if (TimeSynchronizer.IsTimeSynchronized)
             {
                 handler();
                 return;

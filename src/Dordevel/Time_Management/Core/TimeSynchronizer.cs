@@ -14,14 +14,14 @@ namespace Dordevel.Time_Management.Core
 
         public static event Action TimeSynchronizedEvent;
 
-        public static bool IsTimeSyncronized { get; private set; }
+        public static bool IsTimeSynchronized { get; private set; }
 
         public static double GetSyncTime => syncTime + (Time.time - engineTimeOfSync);
 
         public static void Synchronize()
         {
             SetSyncTime(DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() / 1000d);
-            IsTimeSyncronized = true;
+            IsTimeSynchronized = true;
 
             TimeSynchronizedEvent?.Invoke();
             TimeSynchronizedEvent = null;

@@ -14,7 +14,7 @@ namespace Game.Tavern.InteractiveLogics
         private TavernCell actualCell;
 
         private UnitShuttle shuttle;
-        private UnitShuttle dragableShuttle;
+        private UnitShuttle draggableShuttle;
         
         private Action<TavernCell> onClickCallBack;
         private Action<TavernCell, Vector2> onEndDragCallback;
@@ -40,9 +40,9 @@ namespace Game.Tavern.InteractiveLogics
         public void OnStartDrag(PointerEventData data)
         {
             shuttle.SetLikeBusy();
-            dragableShuttle = getUnitFromPool(shuttle.GetTypeGameUnit, null) as UnitShuttle;
-            dragableShuttle.Init(shuttle.GetGameUnitData);
-            dragableShuttle.transform.localScale = shuttle.transform.lossyScale * 1.5f;
+            draggableShuttle = getUnitFromPool(shuttle.GetTypeGameUnit, null) as UnitShuttle;
+            draggableShuttle.Init(shuttle.GetGameUnitData);
+            draggableShuttle.transform.localScale = shuttle.transform.lossyScale * 1.5f;
             StepOfDrag(data);
         }
         
@@ -53,19 +53,19 @@ namespace Game.Tavern.InteractiveLogics
         
         public void OnEndDrag(PointerEventData data)
         {
-            if (dragableShuttle == null) return;
+            if (draggableShuttle == null) return;
             
-            dragableShuttle.gameObject.SetActive(false);
+            draggableShuttle.gameObject.SetActive(false);
             shuttle.SetTavernState();
-            dragableShuttle.ClearUnit();
-            dragableShuttle = null;
+            draggableShuttle.ClearUnit();
+            draggableShuttle = null;
             onEndDragCallback(actualCell, Camera.main.ScreenToWorldPoint(new Vector3(data.position.x, data.position.y, 1)));
         }
         
         void StepOfDrag(PointerEventData data)
         {
-            if (dragableShuttle == null) return;
-            dragableShuttle.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(data.position.x, data.position.y, 1)) + (Vector3.down * 0.2f);
+            if (draggableShuttle == null) return;
+            draggableShuttle.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(data.position.x, data.position.y, 1)) + (Vector3.down * 0.2f);
         }
 
         public void StopLogic()
@@ -73,7 +73,7 @@ namespace Game.Tavern.InteractiveLogics
             actualCell = null;
             
             shuttle = null;
-            dragableShuttle = null;
+            draggableShuttle = null;
 
             onClickCallBack = null;
             onEndDragCallback = null;

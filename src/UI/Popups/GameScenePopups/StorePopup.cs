@@ -16,7 +16,7 @@ namespace UI.Popups.GameScenePopups
 
         public void InitializeStoreContent()
         {
-            int numberOfShuttles = PlayerData.DataProgress.CreatureCollection.GetNumberOfCreaturesInColletion;
+            int numberOfShuttles = PlayerData.DataProgress.CreatureCollection.GetNumberOfCreaturesInCollection;
 
             for (int idShuttle = 0; idShuttle < numberOfShuttles; idShuttle++)
                 Instantiate(prefabOfItem, content).Init(idShuttle, TryBuyShuttle);
@@ -24,7 +24,7 @@ namespace UI.Popups.GameScenePopups
 
         private bool TryBuyShuttle(int idShuttle)
         {
-            if (!PlayerData.DataResources.HasEmptyPlacesAtTheTaver())
+            if (!PlayerData.DataResources.HasEmptyPlacesAtTheTavern())
                 return false;
 
             if (!PlayerData.DataResources.RemoveMoney(Balance.GetPriceShuttle(idShuttle), TypeMoney.Coin))

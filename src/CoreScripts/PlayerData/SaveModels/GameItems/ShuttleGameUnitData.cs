@@ -29,12 +29,12 @@ namespace CoreScripts.PlayerData.SaveModels.GameItems
         /// <summary>
         /// Класс шаттла; классы после последней планеты обслуживает последняя
         /// </summary>
-        public int ShuttleClass => Math.Min(GameHelper.GetShuttleClass(this.Id), RemoteBalance.Values.PlanetBalnce.Length - 1);
+        public int ShuttleClass => Math.Min(GameHelper.GetShuttleClass(this.Id), RemoteBalance.Values.PlanetBalance.Length - 1);
 
         public void RefreshMaxMailValue()
         {
             int levelOfClass = PlayerData.DataProgress.GetRocketClassData(this.ShuttleClass).LevelOfMaxMailValues;
-            double upgrade = Math.Pow(RemoteBalance.Values.PlanetBalnce[this.ShuttleClass].ShuttleUpgradeRate, levelOfClass);
+            double upgrade = Math.Pow(RemoteBalance.Values.PlanetBalance[this.ShuttleClass].ShuttleUpgradeRate, levelOfClass);
 
             this.MaxMailsValue = Balance.GetShuttleLoad(this.Id) * upgrade;
         }

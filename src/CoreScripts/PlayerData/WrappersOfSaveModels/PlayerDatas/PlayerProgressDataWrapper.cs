@@ -26,7 +26,7 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas
             if (this.UsersPathData.DidPlayerGetTheShuttleOf3ThLevel == false
                 || this.UsersPathData.DidPlayerGetTheShuttleOf5ThLevel == false)
             {
-                this.creatureCollection.NewHeroOpenedEvent += this.UsersPathData.SuttleWasOpenedHandler;
+                this.creatureCollection.NewHeroOpenedEvent += this.UsersPathData.ShuttleWasOpenedHandler;
             }
         }
 

@@ -170,9 +170,9 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas
         /// ЕСть ли пустые места в Таверне
         /// </summary>
         /// <returns></returns>
-        public bool HasEmptyPlacesAtTheTaver()
+        public bool HasEmptyPlacesAtTheTavern()
         {
-            var placeShipyard = this.GetFreeTaverPlace();
+            var placeShipyard = this.GetFreeTavernPlace();
             return placeShipyard != null;
         }
 
@@ -180,7 +180,7 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas
         /// Получить свободное место в Таверне
         /// </summary>
         /// <returns></returns>
-        private TavernPlace GetFreeTaverPlace()
+        private TavernPlace GetFreeTavernPlace()
         {
             for (int i = 0; i < 12; i++)
             {
@@ -210,7 +210,7 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas
             if (index >= 0 && index < 12)
                 tavernPlace = this.playerResourcesData.TavernPlaces[index];
             else
-                tavernPlace = this.GetFreeTaverPlace();
+                tavernPlace = this.GetFreeTavernPlace();
 
             if (tavernPlace == null)
                 return;
@@ -230,7 +230,7 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas
             if (index >= 0 && index < 12)
                 tavernPlace = this.playerResourcesData.TavernPlaces[index];
             else
-                tavernPlace = this.GetFreeTaverPlace();
+                tavernPlace = this.GetFreeTavernPlace();
 
             if (tavernPlace == null)
                 return;
@@ -363,7 +363,7 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas
                 return true;
             }
 
-            if (this.IsEnoughtMoneyForRemove(count, typeGoods) == false)
+            if (this.IsEnoughMoneyForRemove(count, typeGoods) == false)
                 return false;
 
             switch (typeGoods)
@@ -406,7 +406,7 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas
             this.ChangedMoneyValue?.Invoke(typeGoods);
         }
 
-        public bool IsEnoughtMoneyForRemove(double count, TypeMoney typeGoods)
+        public bool IsEnoughMoneyForRemove(double count, TypeMoney typeGoods)
         {
             switch (typeGoods)
             {

@@ -11,7 +11,7 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas.Other
         /// <summary>
         /// Событие, срабатывающее, когда планета не успевает давать письма своим кораблям
         /// </summary>
-        public event Action OnNotEfficent;
+        public event Action OnNotEfficient;
 
         public static implicit operator double(CoinsPerSecond coinsPerSecond) => coinsPerSecond.GetValue();
 
@@ -25,7 +25,7 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas.Other
                 if (shuttle == null)
                     continue;
 
-                double mails = shuttle.MaxMailsValue * GetPlanetEfficency(shuttle.ShuttleClass);
+                double mails = shuttle.MaxMailsValue * GetPlanetEfficiency(shuttle.ShuttleClass);
                 result += Balance.GetReward(mails) / GetOrbitTime(shuttle.GetId);
             }
 
@@ -33,7 +33,7 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas.Other
             {
                 if (GetDemandOfPlanet(idPlanet) > PlayerData.DataResources.PlanetsDataWrapper.GetMailsPerSecondOfPlanet(idPlanet))
                 {
-                    this.OnNotEfficent?.Invoke();
+                    this.OnNotEfficient?.Invoke();
                     break;
                 }
             }
@@ -45,7 +45,7 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas.Other
         /// Доля писем, которую планета класса может дать своим кораблям: пока на планете есть письма - все,
         /// без писем - только то, что она производит за секунду
         /// </summary>
-        public static double GetPlanetEfficency(int shuttleClass)
+        public static double GetPlanetEfficiency(int shuttleClass)
         {
             var planets = PlayerData.DataResources.PlanetsDataWrapper;
             if (shuttleClass >= planets.GetNumberOfPlanets)
@@ -75,7 +75,7 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas.Other
 
         public void Dispose()
         {
-            this.OnNotEfficent = null;
+            this.OnNotEfficient = null;
         }
     }
 }

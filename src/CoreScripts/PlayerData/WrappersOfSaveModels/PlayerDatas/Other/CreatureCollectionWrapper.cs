@@ -22,7 +22,7 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas.Other
             this.collection = collection;
         }
 
-        public int GetNumberOfCreaturesInColletion => this.collection.Count;
+        public int GetNumberOfCreaturesInCollection => this.collection.Count;
 
         public CreatureCollectionItem GetCreatureCollectionItem(int id)
         {

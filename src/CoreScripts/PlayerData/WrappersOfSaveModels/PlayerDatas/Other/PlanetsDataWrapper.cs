@@ -57,8 +57,8 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas.Other
 
         public double GetMailsOfPlanet(int idPlanet) => this.planetDatas[idPlanet].Mails;
 
-        public double GetMaxMailsOfPlanet(int idPlanet) => RemoteBalance.Values.PlanetBalnce[idPlanet].MailLimit;
+        public double GetMaxMailsOfPlanet(int idPlanet) => RemoteBalance.Values.PlanetBalance[idPlanet].MailLimit;
 
-        public double GetMailsPerSecondOfPlanet(int idPlanet) => RemoteBalance.Values.PlanetBalnce[idPlanet].MailRate;
+        public double GetMailsPerSecondOfPlanet(int idPlanet) => RemoteBalance.Values.PlanetBalance[idPlanet].MailRate;
     }
 }

@@ -24,9 +24,9 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas.Other
 
         public bool DidPlayerGetTheShuttleOf5ThLevel => this.userPathData.DidPlayerGetTheShuttleOf5ThLevel;
 
-        public bool IsFirstSendingToSpaceComplite => this.userPathData.IsFirstSendingToSpaceComplite;
+        public bool IsFirstSendingToSpaceComplete => this.userPathData.IsFirstSendingToSpaceComplite;
 
-        public void SuttleWasOpenedHandler(int id)
+        public void ShuttleWasOpenedHandler(int id)
         {
             if (id == 2)
                 this.userPathData.DidPlayerGetTheShuttleOf3ThLevel = true;
@@ -38,7 +38,7 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas.Other
             this.UserPathStateChangedEvent?.Invoke();
         }
 
-        public void FirstSendingToBattleIsComplite()
+        public void FirstSendingToSpaceIsComplete()
         {
             this.userPathData.IsFirstSendingToSpaceComplite = true;
             this.UserPathStateChangedEvent?.Invoke();
