@@ -49,7 +49,7 @@ namespace Game.Controllers
 
             poolOfUnits.Init();
             mergeController.Init();
-            spaceController.Init(tavernController.GetTavernCellsByUnit);
+            spaceController.Init(tavernController.GetTavernCellByUnit);
 
             PlayerData.DataResources.TavernRefreshedEvent += tavernController.Refresh;
             tavernController.Init(poolOfUnits.GetUnit, spaceController, mergeController.TryMerge);

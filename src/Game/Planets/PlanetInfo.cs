@@ -30,10 +30,10 @@ namespace Game.Planets
             {
                 double efficiency = CoinsPerSecond.GetPlanetEfficiency(shuttleGameUnitData.ShuttleClass);
 
-                double shuttleRew = shuttleGameUnitData.MaxMailsValue * efficiency;
-                float prod = 360f / Balance.GetOrbitalSpeed(shuttleGameUnitData.GetId) / SpaceShuttle.SpeedMultiplier;
+                double mailsPerOrbit = shuttleGameUnitData.MaxMailsValue * efficiency;
+                float orbitTime = 360f / Balance.GetOrbitalSpeed(shuttleGameUnitData.GetId) / SpaceShuttle.SpeedMultiplier;
 
-                shuttlesMps += shuttleRew / prod;
+                shuttlesMps += mailsPerOrbit / orbitTime;
             }
             
             planetIndicator.SetValues((float) (1 - (mails / maxMails)), $"{GameHelper.FormatBigNumeric(mails, true)}", (shuttlesMps > mps));

@@ -34,13 +34,13 @@ namespace Game.Tavern
             Bounds absoluteBoundsOfTavernCell = new Bounds((pointOfMinTavernLocation + pointOfMaxTavernLocation) / 2,
                 pointOfMaxTavernLocation - pointOfMinTavernLocation);
 
-            Vector2 bootsOfTavernCell = new Vector2(absoluteBoundsOfTavernCell.size.x / 3f,
+            Vector2 sizeOfTavernCell = new Vector2(absoluteBoundsOfTavernCell.size.x / 3f,
                 absoluteBoundsOfTavernCell.size.y / 4f);
             
-            float actualPointX = absoluteBoundsOfTavernCell.min.x + bootsOfTavernCell.x / 2;
-            float actualPointY = absoluteBoundsOfTavernCell.max.y - bootsOfTavernCell.y / 2;
+            float actualPointX = absoluteBoundsOfTavernCell.min.x + sizeOfTavernCell.x / 2;
+            float actualPointY = absoluteBoundsOfTavernCell.max.y - sizeOfTavernCell.y / 2;
             
-            Debug.Log($"SizeCell: {bootsOfTavernCell}");
+            Debug.Log($"SizeCell: {sizeOfTavernCell}");
 
             for (int i = 0; i < 4; i++)
             {
@@ -48,13 +48,13 @@ namespace Game.Tavern
                 {
                     var numberOfCell = i * 3 + j;
                     tavernCells[numberOfCell].Init(numberOfCell);
-                    tavernCells[numberOfCell].SetVisualData(new Vector2(actualPointX, actualPointY), bootsOfTavernCell);
+                    tavernCells[numberOfCell].SetVisualData(new Vector2(actualPointX, actualPointY), sizeOfTavernCell);
                     actualPointX +=
-                        bootsOfTavernCell.x;
+                        sizeOfTavernCell.x;
                 }
 
-                actualPointX = absoluteBoundsOfTavernCell.min.x + bootsOfTavernCell.x / 2;
-                actualPointY -= bootsOfTavernCell.y;
+                actualPointX = absoluteBoundsOfTavernCell.min.x + sizeOfTavernCell.x / 2;
+                actualPointY -= sizeOfTavernCell.y;
             }
 
             return absoluteBoundsOfTavernCell;

@@ -14,14 +14,14 @@ namespace Game.Units
 
 		public override void Init(GameUnitData data)
 		{
-			var d = data as CrateGameUnitData;
-			ShuttleData = new ShuttleGameUnitData(d.GetId, d.GetUniqId);
+			var crateData = data as CrateGameUnitData;
+			ShuttleData = new ShuttleGameUnitData(crateData.GetId, crateData.GetUniqId);
 			ShuttleData.RefreshMaxMailValue();
 			
-			if (!d.Fell)
+			if (!crateData.Fell)
 			{
 				FallDown();
-				d.Fell = true;
+				crateData.Fell = true;
 			}
 		}
 

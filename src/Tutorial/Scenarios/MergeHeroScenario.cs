@@ -55,9 +55,9 @@ namespace Tutorial.Scenarios
         public void HandAboveCell2()
         {
             tutorialHand.StopMove();
-            Func<Vector3> f = () => Camera.main.WorldToScreenPoint(cell2.transform.position);
-            Func<Vector3> s = () => Camera.main.WorldToScreenPoint(cell1.transform.position);
-            tutorialHand.StartSliding(f, s);
+            Func<Vector3> getFirstPosition = () => Camera.main.WorldToScreenPoint(cell2.transform.position);
+            Func<Vector3> getSecondPosition = () => Camera.main.WorldToScreenPoint(cell1.transform.position);
+            tutorialHand.StartSliding(getFirstPosition, getSecondPosition);
         }
 
         public void MergeHandler()

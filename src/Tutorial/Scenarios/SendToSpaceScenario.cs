@@ -12,7 +12,7 @@ namespace Tutorial.Scenarios
         [SerializeField] TavernController tavern;
         [SerializeField] Transform partyPlace;
 
-        TavernCell NotEmptyCell;
+        TavernCell notEmptyCell;
 
         public override TypeTutorialScenario GetTypeTutorialScenario => TypeTutorialScenario.SendToSpace;
 
@@ -29,14 +29,14 @@ namespace Tutorial.Scenarios
 
             DOVirtual.DelayedCall(0.2f, () =>
             {
-                NotEmptyCell = tavern.GetFirstNotEmptyCell();
+                notEmptyCell = tavern.GetFirstNotEmptyCell();
                 SetHandAboveCell1();
             }, true);
         }
 
         private void SetHandAboveCell1()
         {
-            tutorialTriangle.PointAt(NotEmptyCell.transform.position);
+            tutorialTriangle.PointAt(notEmptyCell.transform.position);
             PlayerData.DataSpace.ChangedSpacePlacesEvent += PartyRefreshed;
         }
 

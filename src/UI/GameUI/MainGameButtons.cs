@@ -24,17 +24,17 @@ namespace UI.GameUI
             PlayerData.DataResources.ChangedMoneyValue += (typeMoney) =>
             {
                 CheckAvailableBuyHeroButton();
-                CheckAvailableBuyUpgradeButton();
+                CheckPilotsButton();
             };
             PlayerData.DataProgress.CreatureCollection.NewHeroOpenedEvent += (shuttle) =>
             {
-                CheckAvailableBuyUpgradeButton();
+                CheckPilotsButton();
             };
             PlayerData.DataProgress.CreatureCollection.NewHeroOpenedEvent += (shuttle) => { CheckUpgradesButton(); };
             CheckUpgradesButton();
 
             CheckAvailableBuyHeroButton();
-            CheckAvailableBuyUpgradeButton();
+            CheckPilotsButton();
 
             shuttlesStoreUsersPath = shuttleStoreButton.GetComponent<UsersPathElement>();
             if (!PlayerData.DataProgress.UsersPathData.DidPlayerGetTheShuttleOf5ThLevel)
@@ -94,7 +94,7 @@ namespace UI.GameUI
             }
         }
 
-        private void CheckAvailableBuyUpgradeButton()
+        private void CheckPilotsButton()
         {
             if (PlayerData.DataProgress.CreatureCollection.GetNumberOfCreaturesInCollection > 6)
                 pilotsStoreButton.gameObject.SetActive(true);

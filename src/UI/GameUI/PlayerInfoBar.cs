@@ -20,7 +20,7 @@ namespace UI.GameUI
 
         public void Init()
         {
-            var anonymous =
+            var refreshMoney =
                 new Action<double, TypeMoney>((value, typeMoney) =>
                 {
                     if (typeMoney == TypeMoney.Coin)
@@ -28,16 +28,16 @@ namespace UI.GameUI
                     else if (typeMoney == TypeMoney.Diamond)
                         RefreshDiamond();
                 });
-            PlayerData.DataResources.AddMoneyEvent += anonymous;
-            PlayerData.DataResources.RemoveMoneyEvent += anonymous;
+            PlayerData.DataResources.AddMoneyEvent += refreshMoney;
+            PlayerData.DataResources.RemoveMoneyEvent += refreshMoney;
 
-            PlayerData.DataResources.PlayerLevelUpEvent += RefreshPlayerPlayerLevel;
+            PlayerData.DataResources.PlayerLevelUpEvent += RefreshPlayerLevel;
             PlayerData.DataResources.NumberOfDeliveriesChangedEvent += RefreshDeliveries;
 
-            RefreshPlayerPlayerLevel(new PlayerLevelUpData());
+            RefreshPlayerLevel(new PlayerLevelUpData());
             RefreshDeliveries();
-            anonymous(0, TypeMoney.Coin);
-            anonymous(0, TypeMoney.Diamond);
+            refreshMoney(0, TypeMoney.Coin);
+            refreshMoney(0, TypeMoney.Diamond);
             RefreshCoinPerSecond();
 
             cpsUsersPath = coinsPerSecond.GetComponent<UsersPathElement>();
@@ -45,7 +45,7 @@ namespace UI.GameUI
 
         }
 
-        private void RefreshPlayerPlayerLevel(PlayerLevelUpData playerLevelUpData)
+        private void RefreshPlayerLevel(PlayerLevelUpData playerLevelUpData)
         {
             playerLevel.SetLevel(PlayerData.DataResources.GetPlayerLevel);
         }
