@@ -30,8 +30,8 @@ public class ClassRocketsUpgradeStoreItem : StoreItem
         base.RefreshPrice();
 
         int levelOfMaxMailValues = PlayerData.DataProgress.GetRocketClassData(id).LevelOfMaxMailValues;
-        double valueUp = Math.Pow(CoreScripts.RemoteBalance.Values.PlanetBalance[id].ShuttleUpgradeRate, levelOfMaxMailValues);
-        double valueNextUp = Math.Pow(CoreScripts.RemoteBalance.Values.PlanetBalance[id].ShuttleUpgradeRate, levelOfMaxMailValues+1);
+        double valueUp = Math.Pow(RemoteBalance.Values.PlanetBalance[id].ShuttleUpgradeRate, levelOfMaxMailValues);
+        double valueNextUp = Math.Pow(RemoteBalance.Values.PlanetBalance[id].ShuttleUpgradeRate, levelOfMaxMailValues+1);
 
         classImage.sprite = shuttleDB.GetUnit(4 + id * 5);
         classText.text = $"Class {id + 1}";

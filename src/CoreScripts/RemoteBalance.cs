@@ -64,7 +64,7 @@ namespace CoreScripts
                 string[] row = lines[i].Split(',');
                 output[i] = row;
             }
-            return (output);
+            return output;
         }
 
         private static void ParseValues(string[][] valueTable)

@@ -38,10 +38,7 @@ namespace Game
                 output = FormatNumberToDigits((value * 1000) / orderNumber, willShowDouble, $"{first}{second}");
 
             }
-            else
-            
-
-            if (value < 100000)
+            else if (value < 100000)
             {
                 output = $"{value:0}";
             }
@@ -116,8 +113,7 @@ namespace Game
                 output = (output / 1000) * orderNumber;
 
             }
-            else
-            if (value < 1000)
+            else if (value < 1000)
             {
                 output = (int)value;
             }
@@ -204,16 +200,12 @@ namespace Game
 
             string animDivider = withAnimDivide ? GetAnimDivider : ":";
 
-            string output = $"{hours * 60 + minutes:00}{animDivider}{seconds:00}";
-
-            return output;
+            return $"{hours * 60 + minutes:00}{animDivider}{seconds:00}";
         }
 
         public static string GetTimeStringLikeClock(TimeLeft time, bool withSecond) 
         {
-            string output = withSecond ? $"{time.Hours:00}:{time.Minutes:00}:{time.Seconds:00}" : $"{time.Hours:00}:{time.Minutes:00}";
-
-            return output;
+            return withSecond ? $"{time.Hours:00}:{time.Minutes:00}:{time.Seconds:00}" : $"{time.Hours:00}:{time.Minutes:00}";
         }
 
         public static string GetTimeStringLikeClock(double time, bool withSecond)
@@ -224,9 +216,7 @@ namespace Game
             int minutes = (((int)time / 60) % 60);
             int seconds = (int)time % 60;
 
-            string output = withSecond ? $"{hours:00}:{minutes:00}:{seconds:00}" : $"{hours:00}:{minutes:00}";
-
-            return output;
+            return withSecond ? $"{hours:00}:{minutes:00}:{seconds:00}" : $"{hours:00}:{minutes:00}";
         }
 
         public static int GetShuttleClass(int shuttleId)

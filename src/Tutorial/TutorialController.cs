@@ -13,11 +13,11 @@ namespace Tutorial
         [UnityEngine.SerializeField] TutorialPopup tutorialPopup;
         [UnityEngine.SerializeField] Other.TutorialHand tutorialHand;
 
-        Enums.TypeTutorialScenario activeTutorialScenario;
-        Enums.TypeTutorialScenario[] allTutorialScenarios;
-        Scenarios.ITutorialScenario[] tutorialScenarios;
+        TypeTutorialScenario activeTutorialScenario;
+        TypeTutorialScenario[] allTutorialScenarios;
+        ITutorialScenario[] tutorialScenarios;
 
-        public static bool IsTutorialStepPass(Enums.TypeTutorialScenario tutorialStep)
+        public static bool IsTutorialStepPass(TypeTutorialScenario tutorialStep)
         {
             return PlayerData.DataProgress.IsTypeTutorialScenarioPassed(tutorialStep);
         }
@@ -80,7 +80,7 @@ namespace Tutorial
         public void Init()
         {
             instance = this;
-            tutorialScenarios = GetComponentsInChildren<Scenarios.ITutorialScenario>();
+            tutorialScenarios = GetComponentsInChildren<ITutorialScenario>();
             allTutorialScenarios = tutorialScenarios.Select(x => x.GetTypeTutorialScenario).ToArray();
 
             tutorialHand.Init();
@@ -109,7 +109,7 @@ namespace Tutorial
             return engaged;
         }
 
-        void TutorialScenarioFinished(Scenarios.ITutorialScenario scenario)
+        void TutorialScenarioFinished(ITutorialScenario scenario)
         {
             scenario.TutorialScenarioFinishedEvent -= TutorialScenarioFinished;
 
@@ -126,7 +126,7 @@ namespace Tutorial
             WillTutorialBeStarted();
         }
 
-        void TutorialScenarioStarted(Scenarios.ITutorialScenario scenario)
+        void TutorialScenarioStarted(ITutorialScenario scenario)
         {
             scenario.TutorialScenarioStartedEvent -= TutorialScenarioStarted;
             PlayerData.Save(true);

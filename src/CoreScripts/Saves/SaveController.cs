@@ -19,14 +19,13 @@ namespace CoreScripts.Saves
         public static bool SavePrefData<T>(string prefKey, T serializableObject)
         {
             bool isSaved = false;
-            string savedata = string.Empty;
 
             var settings = new JsonSerializerSettings
             {
                 TypeNameHandling = TypeNameHandling.All
             };
 
-            savedata = JsonConvert.SerializeObject(serializableObject, settings);
+            string savedata = JsonConvert.SerializeObject(serializableObject, settings);
 
             try
             {
@@ -44,19 +43,17 @@ namespace CoreScripts.Saves
         /// <returns>   The save data. </returns>
         public static T LoadPrefData<T>(string prefKey)
         {
-            string savestring = string.Empty;
             if (!HasSaveGame(prefKey))
             {
                 return default(T);
             }
-            savestring = SPlayerPrefs.GetString(prefKey, string.Empty);
+            string savestring = SPlayerPrefs.GetString(prefKey, string.Empty);
             var settings = new JsonSerializerSettings
             {
                 TypeNameHandling = TypeNameHandling.All
             };
 
-            var returnValue = JsonConvert.DeserializeObject<T>(savestring, settings: settings);
-            return returnValue;
+            return JsonConvert.DeserializeObject<T>(savestring, settings: settings);
         }
 
         public static T LoadPrefDataFromDisk<T>(string prefKey, string version)

@@ -97,7 +97,7 @@ namespace Game.Controllers
             {
                 double moneyReward = moneyBox.CountMoneyInMoneyBox(timeOfLastSave, offlineTime);
                 CoreScripts.PlayerData.PlayerData.DataResources.AddMoney(moneyReward, TypeMoney.Coin, true);
-                if (Math.Abs(offlineTime) > (60 * 1))
+                if (Math.Abs(offlineTime) > 60)
                 {
                     gameScenePopupController.OpenStartCollectPopup(moneyReward);
                 }

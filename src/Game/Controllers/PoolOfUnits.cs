@@ -20,9 +20,7 @@ namespace Game.Controllers
 
             for (int i = 0; i < prefabsOfUnits.Length; i++)
             {
-                int amount = 0;
-
-                amount = 12;
+                int amount = 12;
 
                 for (int j = 0; j < amount; j++)
                 {

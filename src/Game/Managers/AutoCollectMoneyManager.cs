@@ -8,7 +8,7 @@ namespace Game.Managers
         {
             var maxTimeMoneyBoxCount = 60 * 60;
             var isTimeMoneyBoxCountMax = (maxTimeMoneyBoxCount - timeOfAbsenceInSec) <= 0;
-            var remTime = (isTimeMoneyBoxCountMax) ? maxTimeMoneyBoxCount : timeOfAbsenceInSec;
+            var remTime = isTimeMoneyBoxCountMax ? maxTimeMoneyBoxCount : timeOfAbsenceInSec;
 
             var levelOfAutopilot = CoreScripts.PlayerData.PlayerData.DataProgress.GetLevelOfImprovement(Game.Enums.TypeImprovement.Autopilot);
             double totalMails = 0;
@@ -19,11 +19,11 @@ namespace Game.Managers
                 if (dataShuttle == null) continue;
 
                 var reward = CoreScripts.Balance.GetReward(dataShuttle.MailsValue);
-                var orbitalTime = (float) CoreScripts.Balance.GetOrbitalSpeed(dataShuttle.GetId)/360;
+                var orbitalTime = CoreScripts.Balance.GetOrbitalSpeed(dataShuttle.GetId)/360;
 
                 if (levelOfAutopilot >= idParty)
                 {
-                    totalMails += (remTime)*reward/orbitalTime;
+                    totalMails += remTime*reward/orbitalTime;
                     continue;
                 }
 

@@ -36,7 +36,7 @@ namespace Game.Planets
                 shuttlesMps += mailsPerOrbit / orbitTime;
             }
             
-            planetIndicator.SetValues((float) (1 - (mails / maxMails)), $"{GameHelper.FormatBigNumeric(mails, true)}", (shuttlesMps > mps));
+            planetIndicator.SetValues((float) (1 - (mails / maxMails)), GameHelper.FormatBigNumeric(mails, true), shuttlesMps > mps);
         }
 
         void OnDisable()

@@ -127,7 +127,7 @@ namespace Game.Tavern
                 if (tavernPlaceData.UnitData.GetTypeGameUnit != TypeGameUnit.Shuttle) continue;
                 if (tavernPlaceData.UnitData.BusyState != TypeGameUnitStates.Working) continue;
 
-                var shuttleId = (int)(tavernPlaceData.UnitData as ShuttleGameUnitData).GetId;
+                var shuttleId = (tavernPlaceData.UnitData as ShuttleGameUnitData).GetId;
                 if (shuttleId >= level) continue;
                 tavernPlaceData.UnitData.BusyState = TypeGameUnitStates.Autopilot;
                 var shuttle = tavernCells[idPlace].GetActualUnit as UnitShuttle;

@@ -133,9 +133,9 @@ namespace Tutorial.Other
 
             transform.position = getFirstPosition();
 
-            Action onHandDown = new Action(() => clickHandGameObject.SetActive(true));
-            Action onHandUp = new Action(() => clickHandGameObject.SetActive(false));
-            Func<float, float> GetNowTimeOfSliding = new Func<float, float>((value) => Time.time - value);
+            Action onHandDown = () => clickHandGameObject.SetActive(true);
+            Action onHandUp = () => clickHandGameObject.SetActive(false);
+            Func<float, float> GetNowTimeOfSliding = value => Time.time - value;
 
             
             while (true)

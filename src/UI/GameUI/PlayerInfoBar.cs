@@ -55,7 +55,7 @@ namespace UI.GameUI
             int playerLevel = PlayerData.DataResources.GetPlayerLevel;
             ulong numberOfDeliveries = PlayerData.DataResources.GetNumberOfDeliveries;
             ulong targetDeliveriesForLevel = Balance.GetTargetDeliveriesForNextLevel(playerLevel);
-            float progressValue = (float)((double)numberOfDeliveries/(double)targetDeliveriesForLevel);
+            float progressValue = (float)((double)numberOfDeliveries/targetDeliveriesForLevel);
             string progressValueText = $"{GameHelper.FormatBigNumeric(numberOfDeliveries, false)} / {GameHelper.FormatBigNumeric(targetDeliveriesForLevel, false)}";
             this.playerLevel.SetDeliveries(progressValue, progressValueText);
         }

@@ -56,18 +56,14 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas
 
         public int GetLevelOfImprovement(TypeImprovement typeImprovement)
         {
-            ImprovementData improvementData = this.playerProgressData.Improvements.FirstOrDefault(x => x.Type == typeImprovement)
-                                              ?? null;
+            ImprovementData improvementData = this.playerProgressData.Improvements.FirstOrDefault(x => x.Type == typeImprovement);
 
-            int result = improvementData?.Level ?? 0;
-
-            return result;
+            return improvementData?.Level ?? 0;
         }
 
         public void BuyImprovement(TypeImprovement typeImprovement)
         {
-            ImprovementData improvementData = this.playerProgressData.Improvements.FirstOrDefault(x => x.Type == typeImprovement)
-                                              ?? null;
+            ImprovementData improvementData = this.playerProgressData.Improvements.FirstOrDefault(x => x.Type == typeImprovement);
             if (improvementData == null)
             {
                 improvementData = new ImprovementData(typeImprovement);

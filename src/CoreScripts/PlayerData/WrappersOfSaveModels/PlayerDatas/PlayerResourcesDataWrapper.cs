@@ -153,7 +153,7 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas
         /// <returns>Возвращает данные о месте или null, если места нет</returns>
         public TavernPlace GetTavernPlaceData(int idPlace)
         {
-            if (idPlace > 11)
+            if (idPlace >= this.playerResourcesData.TavernPlaces.Length)
                 return null;
 
             return this.playerResourcesData.TavernPlaces[idPlace];
@@ -161,9 +161,7 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas
 
         private int GetNumberOpenedTavernPlaces()
         {
-            var count = this.playerResourcesData.TavernPlaces.Count(x => x != null);
-
-            return count;
+            return this.playerResourcesData.TavernPlaces.Count(x => x != null);
         }
 
         /// <summary>
@@ -172,8 +170,7 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas
         /// <returns></returns>
         public bool HasEmptyPlacesAtTheTavern()
         {
-            var placeShipyard = this.GetFreeTavernPlace();
-            return placeShipyard != null;
+            return this.GetFreeTavernPlace() != null;
         }
 
         /// <summary>
@@ -182,7 +179,7 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas
         /// <returns></returns>
         private TavernPlace GetFreeTavernPlace()
         {
-            for (int i = 0; i < 12; i++)
+            for (int i = 0; i < this.playerResourcesData.TavernPlaces.Length; i++)
             {
                 var place = this.playerResourcesData.TavernPlaces[i];
 
@@ -207,7 +204,7 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas
         public void AddNewHeroToTavern(int levelHero, int index = -1, ulong xp = 1)
         {
             TavernPlace tavernPlace = null;
-            if (index >= 0 && index < 12)
+            if (index >= 0 && index < this.playerResourcesData.TavernPlaces.Length)
                 tavernPlace = this.playerResourcesData.TavernPlaces[index];
             else
                 tavernPlace = this.GetFreeTavernPlace();
@@ -227,7 +224,7 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas
         public void AddNewCrateToTavern(int levelHero, int index = -1, ulong xp = 1)
         {
             TavernPlace tavernPlace = null;
-            if (index >= 0 && index < 12)
+            if (index >= 0 && index < this.playerResourcesData.TavernPlaces.Length)
                 tavernPlace = this.playerResourcesData.TavernPlaces[index];
             else
                 tavernPlace = this.GetFreeTavernPlace();
@@ -246,11 +243,9 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas
 
         public TavernPlace[] GetAllTavernPlacesWithUnits(TypeGameUnit typeGameUnit)
         {
-            var result = this.playerResourcesData.TavernPlaces.
+            return this.playerResourcesData.TavernPlaces.
                 Where(x => x != null && x.UnitData != null && x.UnitData.GetTypeGameUnit == typeGameUnit).
                 ToArray();
-
-            return result;
         }
 
         /// <summary>
@@ -259,7 +254,7 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas
         /// <param name="index"></param>
         public void ClearPlaceAtTheTavern(int index)
         {
-            if (index < 0 || index >= 12)
+            if (index < 0 || index >= this.playerResourcesData.TavernPlaces.Length)
                 return;
 
             if (this.playerResourcesData.TavernPlaces[index] == null)
@@ -272,7 +267,7 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas
 
         public bool SetUnitDataToTavernPlace(GameUnitData unitData, int index)
         {
-            if (index < 0 || index >= 12)
+            if (index < 0 || index >= this.playerResourcesData.TavernPlaces.Length)
                 return false;
 
             if (this.playerResourcesData.TavernPlaces[index] == null)
@@ -426,7 +421,7 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas
         public void RefreshSaveMoney()
         {
             this.playerResourcesData.Diamonds = (ulong)(double)this.sDiamond;
-            this.playerResourcesData.Money = (this.sCoins);
+            this.playerResourcesData.Money = this.sCoins;
         }
         #endregion
 

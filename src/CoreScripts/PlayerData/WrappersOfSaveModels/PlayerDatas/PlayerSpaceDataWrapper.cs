@@ -51,7 +51,7 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas
         /// <param name="playerResourcesData">Ресурсы игрока</param>
         private void SynchronizeReferences(PlayerResourcesData playerResourcesData)
         {
-            for (int i = 0; i < 10; i++)
+            for (int i = 0; i < this.spaceData.Places.Length; i++)
             {
                 if (this.spaceData.Places[i] == null)
                     continue;
@@ -81,7 +81,7 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas
             {
                 var result = false;
 
-                for (int i = 0; i < 10; i++)
+                for (int i = 0; i < this.spaceData.Places.Length; i++)
                 {
                     if (i == this.GetNumberOfAvailableSpacePlaces)
                         break;
@@ -104,7 +104,7 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas
         /// <param name="shuttleData"></param>
         public void AddShuttleToSpace(ShuttleGameUnitData shuttleData)
         {
-            for (int i = 0; i < 10; i++)
+            for (int i = 0; i < this.spaceData.Places.Length; i++)
             {
                 if (i == this.GetNumberOfAvailableSpacePlaces)
                     break;
@@ -125,7 +125,7 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas
         /// <param name="shuttleData"></param>
         public void RemoveShuttleFromSpace(ShuttleGameUnitData shuttleData)
         {
-            for (int i = 0; i < 10; i++)
+            for (int i = 0; i < this.spaceData.Places.Length; i++)
             {
                 if (i == this.GetNumberOfAvailableSpacePlaces)
                     break;
@@ -154,9 +154,7 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas
 
         public ShuttleGameUnitData[] GetAllShuttlesOfClass(int idClass)
         {
-            var result = this.spaceData.Places.Where(x => x != null && x.ShuttleClass == idClass).ToArray();
-
-            return result;
+            return this.spaceData.Places.Where(x => x != null && x.ShuttleClass == idClass).ToArray();
         }
 
         #region Location
@@ -189,7 +187,7 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas
             {
                 int result = 0;
 
-                for (int i = 0; i < 10; i++)
+                for (int i = 0; i < this.spaceData.Places.Length; i++)
                 {
                     if (i == this.GetNumberOfAvailableSpacePlaces)
                         break;
@@ -210,7 +208,7 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas
         /// <returns></returns>
         public bool AddSpacePlace()
         {
-            if (this.spaceData.OpenedSpacePlaces >= 10)
+            if (this.spaceData.OpenedSpacePlaces >= this.spaceData.Places.Length)
                 return false;
 
             this.spaceData.OpenedSpacePlaces++;
